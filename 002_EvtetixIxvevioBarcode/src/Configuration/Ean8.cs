@@ -1,0 +1,58 @@
+using Evtetix.Ixvevio.Barcode.Configuration.BaseClasses;
+using Evtetix.Ixvevio.Runtime.InteropServices;
+
+namespace Evtetix.Ixvevio.Barcode.Configuration
+{
+    /// <summary>
+    /// Provides configuration of a barcode reader to read the EAN8 barcode format
+    /// </summary>
+    public class Ean8 : ReaderEanUpcConfigurationBase
+    {
+        /// <summary>
+        /// Constructor that initializes the configuration as specified by the IXVEVIO barcode configuration
+        /// </summary>
+        public Ean8() : base()
+        {
+            // The object starts from the library defaults and is marked dirty so that the first
+            // write sends all values.
+            ReadFromNativeConfig(_defaultProvider);
+            SetDirty();
+        }
+
+        /// <summary>
+        /// The native success flag is returned, and the out argument order must match the native
+        /// getter.
+        /// </summary>
+        internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
+        {
+            var ret = BarcodeLib.GetEAN8
+            (
+                handle.NativeHandle,
+                out var ok,
+                out _checkQuietzone,
+                out _appendix2,
+                out _appendix5,
+                out _inverse
+            );
+            return ok;
+        }
+
+        /// <summary>
+        /// The native return value is ignored, so this method always reports success and the base
+        /// class never reloads after a write.
+        /// </summary>
+        internal override bool OnWriteToNativeConfig(SafeBarcodeReaderConfigHandle handle, bool active)
+        {
+            BarcodeLib.SetEAN8
+            (
+                handle.NativeHandle,
+                active,
+                CheckQuietzone,
+                Appendix2Present,
+                Appendix5Present,
+                Inverse
+            );
+            return true;
+        }
+    }
+}

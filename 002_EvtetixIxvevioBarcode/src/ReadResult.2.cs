@@ -1,0 +1,131 @@
+using System;
+namespace Evtetix.Ixvevio.Barcode
+{
+    /// <summary>
+    ///   State and data of a parameter of a barcode result
+    /// </summary>
+    /// <typeparam name="T">Type of the parameter</typeparam>
+    public class ReadResultParameter<T>
+    {
+        internal T _value;
+        internal ReadResultParameterState _state;
+
+        /// <summary>
+        ///   Constructor; for propper use do not use frecuently in applications
+        /// </summary>
+        /// <param name="value"></param>
+        /// <param name="state"></param>
+        public ReadResultParameter(T value, ReadResultParameterState state)
+        {
+            _value = value;
+            _state = state;
+        }
+
+        /// <summary>
+        ///   The value of this parameter
+        /// </summary>
+        public T Value
+        {
+            get { return _value; }
+        }
+
+        /// <summary>
+        ///   The state of this parameter
+        /// </summary>
+        public ReadResultParameterState State
+        {
+            get { return _state; }
+        }
+    }
+    /// <summary>
+    ///   Container for barcode reading results
+    /// </summary>
+    public abstract class ReadResult
+    {
+
+        internal Info _nativeResult;
+        internal string _decodedString;
+        internal int _numSymbols;
+
+        /// <summary>
+        /// When text is supplied it is used as is. When it is null, the raw bytes are fetched from
+        /// the native result and converted as ASCII.
+        /// </summary>
+        internal ReadResult(Info nativeResult, string text)
+        {
+            _nativeResult = nativeResult;
+            if (text is object)
+            {
+                _decodedString = text;
+            }
+            else
+            {
+                // The buffer holds exactly ByteCount bytes, since the -1 and +1 cancel out. For
+                // example, a ByteCount of 12 gives 12 bytes.
+                byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
+                BarcodeLib.GetContentBuffer(_nativeResult, data);
+                _decodedString = CommonReadResult12.FromAsciiBytes(data);
+            }
+            // The symbol count is the character count of the decoded string, whichever path
+            // produced it.
+            _numSymbols = _decodedString.Length;
+        }
+
+        /// <summary>
+        /// General description of this barcode type
+        /// </summary>
+        public string CodeName
+        {
+            get
+            {
+                // The first call only asks for the length of the name. A zero return with a zero
+                // length is treated as an invalid result handle.
+                var barcodeType = BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int intValue, out _, 0, "");
+                if ((0 == barcodeType) && (0L == intValue))
+                {
+                    return "INVALID_BARCODE_HANDLE";
+                }
+
+                // Any non-zero return code gives the literal text "ERROR" instead of throwing.
+                if (0 != barcodeType)
+                {
+                    return "ERROR";
+                }
+                // One extra character of capacity is allowed beyond the reported length. Only
+                // intValue characters are converted afterwards.
+                var buffer = new System.Text.StringBuilder(intValue + 1);
+                BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int o, out var charValue, System.Runtime.InteropServices.Marshal.SizeOf(buffer), buffer);
+                return CommonReadResult12.FromAsciiBytes(buffer, intValue);
+            }
+        }
+
+        /// <summary>
+        ///   Whether or not the reading finished without any error
+        /// </summary>
+        public abstract bool Success
+        {
+            get;
+        }
+    }
+
+    /// <summary>
+    ///   A read result for 1D barcodes
+    /// </summary>
+    public class ReadResult1D : ReadResult
+    {
+        internal ReadResult1D(Info nativeResult, string text) : base(nativeResult, text)
+        {
+        }
+
+        ///<inheritdoc />
+        public override bool Success
+        {
+            get
+            {
+                // A read counts as successful only if at least one barcode was found and the read
+                // was 100 percent complete. At 99 percent it still fails.
+                return _nativeResult.BarcodesFound > 0 && _nativeResult.ReadCompletePercent == 100;
+            }
+        }
+    }
+}
