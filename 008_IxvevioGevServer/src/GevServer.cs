@@ -1,4 +1,4 @@
-using Ixvevio.GevServer.Image;
+using static Ixvevio.Image;
 using System;
 using System.Net;
 using System.Text;

@@ -1,6 +1,6 @@
 using Evtetix.Ixvevio;
 using Ixvevio;
-using Ixvevio.Image;
+using static Ixvevio.Image;
 using System;
 using System.Text;
 using System.Runtime.InteropServices;

@@ -2,7 +2,7 @@ namespace Ixvevio
 {
 	using System;
 
-	using Spectral;
+	using static Spectral;
 
 	/// <summary>
 	/// Represents a shared handle to an object of Ixvevio type METADATA. Shared handles are automatically released when the object is garbage collected.

@@ -1,5 +1,5 @@
 using System;
-using Ixvevio.Image;
+using static Ixvevio.Image;
 using System.Runtime.InteropServices;
 
 namespace Evtetix.Ixvevio

@@ -6,7 +6,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
-using Ixvevio.Spectral;
+using static Ixvevio.Spectral;
 
 
 namespace Evtetix.Ixvevio

@@ -1,8 +1,8 @@
 using System;
 using System.Text;
 
-using Ixvevio.Image;
-using Ixvevio.Polimago;
+using static Ixvevio.Image;
+using static Ixvevio.Polimago;
 
 namespace Evtetix.Ixvevio {
 
