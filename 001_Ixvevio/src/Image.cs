@@ -52,7 +52,7 @@ namespace Ixvevio {
     public delegate void PFFINALRELEASE(IntPtr pBufferBase, IntPtr pUserData);
 
     [UnmanagedFunctionPointer(CallingConvention.Winapi)]
-    public delegate bool TFProgress(IntPtr pPrivate, int progress);
+    public delegate void TFProgress(IntPtr pPrivate);
 
     private const string IMGLIB = "CVCImg";
 
