@@ -38,6 +38,10 @@ namespace Evtetix.Ixvevio.Barcode
         /// </summary>
         ColorNotCorrect,
         /// <summary>
+        /// QR code of a version the reader does not support.
+        /// </summary>
+        QrUnsupportedVersion,
+        /// <summary>
         /// Quiet Zone Violation
         /// </summary>
         QuietzoneViolation = 32766,

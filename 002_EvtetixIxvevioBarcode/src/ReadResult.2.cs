@@ -38,38 +38,27 @@ namespace Evtetix.Ixvevio.Barcode
         }
     }
     /// <summary>
+    ///   State of a parameter of a barcode result
+    /// </summary>
+    public enum ReadResultParameterState
+    {
+        /// <summary>
+        ///   The reader did not report the parameter
+        /// </summary>
+        NotAvailable,
+        /// <summary>
+        ///   The parameter holds the value the reader reported
+        /// </summary>
+        Available
+    }
+
+    /// <summary>
     ///   Container for barcode reading results
     /// </summary>
-    public abstract class ReadResult
+    public partial class ReadResult
     {
-
-        internal Info _nativeResult;
         internal string _decodedString;
         internal int _numSymbols;
-
-        /// <summary>
-        /// When text is supplied it is used as is. When it is null, the raw bytes are fetched from
-        /// the native result and converted as ASCII.
-        /// </summary>
-        internal ReadResult(Info nativeResult, string text)
-        {
-            _nativeResult = nativeResult;
-            if (text is object)
-            {
-                _decodedString = text;
-            }
-            else
-            {
-                // The buffer holds exactly ByteCount bytes, since the -1 and +1 cancel out. For
-                // example, a ByteCount of 12 gives 12 bytes.
-                byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
-                BarcodeLib.GetContentBuffer(_nativeResult, data);
-                _decodedString = CommonReadResult12.FromAsciiBytes(data);
-            }
-            // The symbol count is the character count of the decoded string, whichever path
-            // produced it.
-            _numSymbols = _decodedString.Length;
-        }
 
         /// <summary>
         /// General description of this barcode type
@@ -94,7 +83,7 @@ namespace Evtetix.Ixvevio.Barcode
                 // One extra character of capacity is allowed beyond the reported length. Only
                 // intValue characters are converted afterwards.
                 var buffer = new System.Text.StringBuilder(intValue + 1);
-                BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int o, out var charValue, System.Runtime.InteropServices.Marshal.SizeOf(buffer), buffer);
+                BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int o, out var charValue, buffer.Capacity, buffer);
                 return CommonReadResult12.FromAsciiBytes(buffer, intValue);
             }
         }
@@ -102,23 +91,7 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         ///   Whether or not the reading finished without any error
         /// </summary>
-        public abstract bool Success
-        {
-            get;
-        }
-    }
-
-    /// <summary>
-    ///   A read result for 1D barcodes
-    /// </summary>
-    public class ReadResult1D : ReadResult
-    {
-        internal ReadResult1D(Info nativeResult, string text) : base(nativeResult, text)
-        {
-        }
-
-        ///<inheritdoc />
-        public override bool Success
+        public bool Success
         {
             get
             {

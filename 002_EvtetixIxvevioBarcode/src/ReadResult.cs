@@ -6,7 +6,7 @@ namespace Evtetix.Ixvevio.Barcode
     /// <summary>
     /// Holds all the information returned by the barcode reader after execution of the barcode reading function.
     /// </summary>
-    public class ReadResult
+    public partial class ReadResult
     {
         /// <summary>
         /// Holds the native result for all subclasses; ReadResultQR changes its DecodingResult
@@ -17,11 +17,28 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         /// Reader.Execute finds this constructor by reflection as non-public with parameters (Info,
         /// string), so every result type must keep that signature.
+        /// When text is supplied it is used as is. When it is null, the raw bytes are fetched from
+        /// the native result and converted as ASCII.
         /// </summary>
-        internal ReadResult( Info nativeResult, string result )
+        internal ReadResult( Info nativeResult, string text )
         {
             _nativeResult = nativeResult;
-            Text = result;
+            if (text is object)
+            {
+                _decodedString = text;
+            }
+            else
+            {
+                // The buffer holds exactly ByteCount bytes, since the -1 and +1 cancel out. For
+                // example, a ByteCount of 12 gives 12 bytes.
+                byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
+                BarcodeLib.GetContentBuffer(_nativeResult, data);
+                _decodedString = CommonReadResult12.FromAsciiBytes(data);
+            }
+            // The symbol count is the character count of the decoded string, whichever path
+            // produced it.
+            _numSymbols = _decodedString.Length;
+            Text = _decodedString;
         }
 
         /// <summary>

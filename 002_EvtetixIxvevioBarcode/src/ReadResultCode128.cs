@@ -1,4 +1,4 @@
-using Code128SubType = Evtetix.Ixvevio.Barcode.Configuration.Code128SubType;
+using Code128SubType = Evtetix.Ixvevio.Barcode.Code128SubType;
 
 namespace Evtetix.Ixvevio.Barcode
 {

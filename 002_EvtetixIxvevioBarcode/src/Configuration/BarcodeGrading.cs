@@ -138,7 +138,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // We let an exception pass.
-            var ret = BarcodeLib.GetCodeGrading1DEx
+            BarcodeLib.GetCodeGrading1DEx
             (
                 handle.NativeHandle,
                 out var ok,

@@ -1,5 +1,4 @@
 using Evtetix.Ixvevio.Barcode.Configuration.BaseClasses;
-using Evtetix.Ixvevio.Markings;
 using Evtetix.Ixvevio.Runtime.InteropServices;
 
 namespace Evtetix.Ixvevio.Barcode.Configuration

@@ -27,7 +27,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // Default case -> no exceptions are handled here
-            var ret = BarcodeLib.GetCodabar
+            BarcodeLib.GetCodabar
             (
                 handle.NativeHandle,
                 out var ok,

@@ -53,7 +53,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // skip exception handling -> pass it
-            var ret = BarcodeLib.GetCode11
+            BarcodeLib.GetCode11
             (
                 handle.NativeHandle,
                 out var ok,

@@ -26,7 +26,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // default case of handling -> skip
-            var ret = BarcodeLib.GetCode128
+            BarcodeLib.GetCode128
             (
                 handle.NativeHandle,
                 out var ok,

@@ -51,7 +51,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // skip exception handling -> pass it
-            var ret = BarcodeLib.GetCode39
+            BarcodeLib.GetCode39
             (
                 handle.NativeHandle,
                 out var ok,

@@ -27,7 +27,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // skip exception handling -> pass it
-            var ret = BarcodeLib.GetCode93
+            BarcodeLib.GetCode93
             (
                 handle.NativeHandle,
                 out var ok,

@@ -52,7 +52,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // We let an exception pass.
-            var ret = BarcodeLib.GetCodeGradingEx
+            BarcodeLib.GetCodeGradingEx
             (
                 handle.NativeHandle,
                 out var ok,

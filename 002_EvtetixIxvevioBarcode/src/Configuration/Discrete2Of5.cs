@@ -26,7 +26,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // skip exception handling -> pass it
-            var ret = BarcodeLib.Get2of5Discrete
+            BarcodeLib.Get2of5Discrete
             (
                 handle.NativeHandle,
                 out var ok,

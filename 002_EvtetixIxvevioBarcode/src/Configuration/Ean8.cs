@@ -25,7 +25,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
-            var ret = BarcodeLib.GetEAN8
+            BarcodeLib.GetEAN8
             (
                 handle.NativeHandle,
                 out var ok,

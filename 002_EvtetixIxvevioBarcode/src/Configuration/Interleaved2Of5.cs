@@ -26,7 +26,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // Default case -> no exceptions are handled here
-            var ret = BarcodeLib.Get2of5Interleaved
+            BarcodeLib.Get2of5Interleaved
             (
                 handle.NativeHandle,
                 out var ok,

@@ -55,7 +55,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
             // skip exception handling -> pass it
-            var ret = BarcodeLib.GetMSIPlessey
+            BarcodeLib.GetMSIPlessey
             (
                 handle.NativeHandle,
                 out var ok,

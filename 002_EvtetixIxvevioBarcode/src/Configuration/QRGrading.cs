@@ -93,7 +93,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
-            var ret = BarcodeLib.GetQRCodeGradingEx
+            BarcodeLib.GetQRCodeGradingEx
             (handle.NativeHandle,
              out var ok,
              out _symbolContrast,

@@ -25,7 +25,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
-            var ret = BarcodeLib.GetUPCA
+            BarcodeLib.GetUPCA
             (
                 handle.NativeHandle,
                 out var ok,

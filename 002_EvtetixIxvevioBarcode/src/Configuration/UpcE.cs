@@ -25,7 +25,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
         {
-            var ret = BarcodeLib.GetUPCE
+            BarcodeLib.GetUPCE
             (
                 handle.NativeHandle,
                 out var ok,

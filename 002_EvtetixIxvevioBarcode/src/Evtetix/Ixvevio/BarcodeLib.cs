@@ -4,7 +4,7 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 
-namespace Evtetix.Ixvevio
+namespace Evtetix.Ixvevio.Barcode
 {
 	/// <summary>
 	/// P/Invoke declarations for the native barcode engine. Every configuration call takes the
@@ -446,5 +446,25 @@ namespace Evtetix.Ixvevio
 		/// </summary>
 		[DllImport(BARCODELIB, EntryPoint = "CvcBcGetQRCodeGradingEx")]
 		public static extern void GetQRCodeGradingEx( IntPtr config, [MarshalAs( UnmanagedType.Bool )] out bool active, [MarshalAs( UnmanagedType.Bool )] out bool symbol_contrast, [MarshalAs( UnmanagedType.Bool )] out bool axial_nonuniformity, [MarshalAs( UnmanagedType.Bool )] out bool grid_nonuniformity, [MarshalAs( UnmanagedType.Bool )] out bool unused_error_correction, [MarshalAs( UnmanagedType.Bool )] out bool angle_of_distortion, [MarshalAs( UnmanagedType.Bool )] out bool modulation, [MarshalAs( UnmanagedType.Bool )] out bool reflectance_margin, [MarshalAs( UnmanagedType.Bool )] out bool fixed_pattern_damage, [MarshalAs( UnmanagedType.Bool )] out bool format_information, [MarshalAs( UnmanagedType.Bool )] out bool version_information, [MarshalAs( UnmanagedType.Bool )] out bool reduced_quiet_zone, out Int16 r_min_ref, out Int16 r_max_ref );
+		/// <summary>
+		/// Copies the decoded content of the result that info describes into buffer, which holds
+		/// info.ByteCount bytes. The result is a native error code, where 0 means success.
+		/// </summary>
+		[DllImport(BARCODELIB, EntryPoint = "CvcBcGetContentBuffer")]
+		public static extern Int16 GetContentBuffer( in Info info, [Out] Byte[] buffer );
+		/// <summary>
+		/// Gives one item of the result that info describes; item 106 is the name of the code type.
+		/// intValue gets the item's length in characters (0 when info holds no code) and charValue
+		/// the number of characters written into buffer, at most bufferSize - 1 plus the
+		/// terminator; bufferSize 0 writes nothing. The result is 0 on success, otherwise a native
+		/// error code.
+		/// </summary>
+		[DllImport(BARCODELIB, EntryPoint = "CvcBcGetDecodeInfoFromResultEx", CharSet = CharSet.Ansi)]
+		public static extern Int16 GetDecodeInfoFromResultEx( in Info info, Int32 item, out Int32 intValue, out Int32 charValue, Int32 bufferSize, String buffer );
+		/// <summary>
+		/// Same entry as above, filling buffer.
+		/// </summary>
+		[DllImport(BARCODELIB, EntryPoint = "CvcBcGetDecodeInfoFromResultEx", CharSet = CharSet.Ansi)]
+		public static extern Int16 GetDecodeInfoFromResultEx( in Info info, Int32 item, out Int32 intValue, out Int32 charValue, Int32 bufferSize, [MarshalAs( UnmanagedType.LPStr )] StringBuilder buffer );
 	}
 }

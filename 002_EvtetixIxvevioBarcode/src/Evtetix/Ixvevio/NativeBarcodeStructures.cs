@@ -116,6 +116,13 @@ namespace Evtetix.Ixvevio
         public Int16 RMax;
         public Int16 GlobalThreshold;
         public Int16 GradeReflectanceMargin;
+        /// <summary>
+        /// Added at the end, so the size passed with each call tells the engine whether they
+        /// exist: bytes of the decoded content, barcodes found, how much of the code was read (%).
+        /// </summary>
+        public Int16 ByteCount;
+        public Int16 BarcodesFound;
+        public Int16 ReadCompletePercent;
 
     };
     

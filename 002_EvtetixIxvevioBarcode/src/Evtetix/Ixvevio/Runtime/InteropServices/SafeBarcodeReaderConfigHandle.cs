@@ -1,4 +1,5 @@
 using System;
+using Evtetix.Ixvevio.Barcode;
 
 namespace Evtetix.Ixvevio.Runtime.InteropServices
 {
