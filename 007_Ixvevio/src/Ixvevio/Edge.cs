@@ -652,11 +652,10 @@ namespace Ixvevio
       bool ret;
       unsafe
       {
-        // The native side receives kernel.Length - 1, not the element count: a 3-element kernel
-        // passes 2. The kernel is pinned only for the duration of the call. A null or empty kernel
-        // throws here, before any native code runs.
+        // The native side receives the element count of kernel. The kernel is pinned only for the
+        // duration of the call. A null or empty kernel throws here, before any native code runs.
         fixed (int *rkernel = &kernel[0])
-          ret = EdgeLib.Filter(projectionIn, (IntPtr)rkernel, (IntPtr)(kernel.Length-1), out output);
+          ret = EdgeLib.Filter(projectionIn, (IntPtr)rkernel, (IntPtr)kernel.Length, out output);
       }
 
       // Wrapped whatever ret says, so projectionOut is never null.
@@ -669,9 +668,9 @@ namespace Ixvevio
       bool ret;
       unsafe
       {
-        // Same size rule as above: the last index of kernel is passed, not its length.
+        // Same size rule as above: the element count of kernel is passed.
         fixed (int *rkernel = &kernel[0])
-          ret = EdgeLib.Filter(projectionIn, (IntPtr)rkernel, (IntPtr)(kernel.Length-1), out output);
+          ret = EdgeLib.Filter(projectionIn, (IntPtr)rkernel, (IntPtr)kernel.Length, out output);
       }
 
       projectionOut = output;
