@@ -21,6 +21,12 @@ namespace Ixvevio.Tests
         [DllImport("CVCImg")] public static extern bool ReleaseObject(ref IntPtr obj);
 
         /// <summary>
+        /// The remote client of a device server, on this machine: 0 connects from the given UDP
+        /// port, 1 disconnects, 2 starts the acquisition, 3 stops it (the CVGEVServer stand-in).
+        /// </summary>
+        [DllImport("CVGEVServer")] public static extern int GSHostClient(IntPtr server, int action, ushort port);
+
+        /// <summary>
         /// An 8-bit image whose pixel (x, y) of plane p is pixel(p, x, y).
         /// </summary>
         public static IntPtr Image8(int width, int height, int planes, Func<int, int, int, byte> pixel)
