@@ -100,6 +100,7 @@ typedef struct GSServer {
   char *userVersion;
   List nodes;                       /* the node table, keyed by name */
   Callbacks events;
+  struct GSNode *width, *height, *pixelFormat, *payloadSize; /* standard nodes the image sets, held */
   Page *pages;                      /* register memory, 4 KB pages made on first touch */
   long long regNext;                /* next free address for registers created without one */
   unsigned blockId;
@@ -1120,6 +1121,10 @@ static void destroyServer(void *self)
   }
   listClear(&s->nodes);
   free(s->nodes.e);
+  release(s->width);
+  release(s->height);
+  release(s->pixelFormat);
+  release(s->payloadSize);
   free(s->events.c);
   free(s->userVersion);
   while (s->pages) {
@@ -1133,6 +1138,55 @@ static void destroyServer(void *self)
 CVC_API int GSDriverTypePresent(int type)
 {
   return type == 0 || type == 1;
+}
+
+CVC_API int GSAddNode(void *server, void *node);
+
+/* A standard node in the table (the table holds it), listed under parent when one is given. */
+static GSNode *standard(GSServer *s, GSNode *n, GSNode *parent, long long access)
+{
+  n->num[I_NAMESPACE] = 0;
+  n->num[I_ACCESSMODE] = access;
+  GSAddNode(s, n);
+  if (parent)
+    listAdd(&parent->list[L_CHILD], n->str[I_NAME], n);
+  release(n);
+  return n;
+}
+
+/* Pixel formats of the images a server can describe (GigE Vision codes). */
+static const struct { const char *name; int planes, dataType; long long code; } formats[] = {
+  { "Mono8", 1, CVC_DT_8U, 0x01080001 }, { "Mono16", 1, CVC_DT_16U, 0x01100007 }, { "RGB8", 3, CVC_DT_8U, 0x02180014 }
+};
+
+/* A new server has the standard nodes of its image: Width, Height, PixelFormat and PayloadSize
+   (which the other three invalidate) under the category Root. */
+static void standardNodes(GSServer *s)
+{
+  GSNode *root = standard(s, newNode("Root", 0, T_CATEGORY), NULL, 2);
+  size_t i;
+  s->width = standard(s, newRegister("Width", 0, T_INTREG, 0xA000, 4), root, 2);
+  s->height = standard(s, newRegister("Height", 0, T_INTREG, 0xA004, 4), root, 2);
+  s->pixelFormat = standard(s, newNode("PixelFormat", 0, T_ENUMERATION), root, 2);
+  s->payloadSize = standard(s, newRegister("PayloadSize", 0, T_INTREG, 0xA008, 4), root, 2);
+  for (i = 0; i < sizeof formats / sizeof formats[0]; i++) {
+    char name[64];
+    GSNode *e;
+    snprintf(name, sizeof name, "EnumEntry_PixelFormat_%s", formats[i].name);
+    e = newNode(name, 0, T_ENUMENTRY);
+    e->str[I_VALUE] = strdup(formats[i].name);
+    e->num[I_VALUE] = formats[i].code;
+    addToList(s->pixelFormat, L_CHILD, name, e);
+    release(e);
+  }
+  s->pixelFormat->num[I_VALUE] = formats[0].code;
+  ShareObject(s->width);
+  ShareObject(s->height);
+  ShareObject(s->pixelFormat);
+  ShareObject(s->payloadSize);
+  listAdd(&s->payloadSize->list[L_INVALIDATOR], "Width", s->width);
+  listAdd(&s->payloadSize->list[L_INVALIDATOR], "Height", s->height);
+  listAdd(&s->payloadSize->list[L_INVALIDATOR], "PixelFormat", s->pixelFormat);
 }
 
 CVC_API void *CreateGevServerEx(int type)
@@ -1153,6 +1207,7 @@ CVC_API void *CreateGevServerEx(int type)
   s->version[0] = 1;
   s->userVersion = strdup("");
   s->regNext = 0x10000;
+  standardNodes(s);
   return s;
 }
 
@@ -1241,11 +1296,23 @@ CVC_API int GSGetAcquisitionMode(void *server, int *mode)
 /* The server keeps a reference to its image; the getter lends it. */
 CVC_API int GSSetImage(void *server, void *image)
 {
+  CVCImage *img = cvcImage(image);
+  size_t i;
   SERVER(s, server);
-  if (!cvcImage(image))
+  if (!img)
     return fail(GS_ERR_ARG, "Not an image handle.");
   if (s->sock >= 0)
     return fail(GS_ERR_STATE, "The server is running.");
+  for (i = 0; i < sizeof formats / sizeof formats[0]; i++)
+    if (formats[i].planes == img->planes && formats[i].dataType == img->dataType)
+      break;
+  if (i == sizeof formats / sizeof formats[0])
+    return fail(GS_ERR_ARG, "No pixel format for %d planes of data type %d.", img->planes, img->dataType);
+  /* The standard nodes describe the image (a node the user took out of the table is left be). */
+  nodeSetInt(s->width, img->width, 0);
+  nodeSetInt(s->height, img->height, 0);
+  nodeSetInt(s->pixelFormat, formats[i].code, 0);
+  nodeSetInt(s->payloadSize, (long long)img->width * img->height * img->planes * cvcBytesPerValue(img->dataType), 0);
   ShareObject(image);
   release(s->image);
   s->image = (CVCObj *)image;

@@ -45,6 +45,17 @@ namespace Ixvevio.Tests
                     Assert.Equal(AcquisitionMode.Manual, server.AcquisitionMode);
                     Assert.Equal(img, server.Image.ToIntPtr());
                     Assert.Equal(2, Host.RefCount(img));
+
+                    // The server's standard nodes describe its image.
+                    var payload = server.Nodes.Get<IntRegNode>("PayloadSize");
+                    Assert.Equal(8, server.Nodes.Get<IntRegNode>("Width").Value);
+                    Assert.Equal(4, server.Nodes.Get<IntRegNode>("Height").Value);
+                    Assert.Equal("Mono8", server.Nodes.Get<EnumerationNode>("PixelFormat").ToString());
+                    Assert.Equal(32, payload.Value);
+                    Assert.Equal(AccessMode.RO, payload.AccessMode);
+                    Assert.Equal(new[] { "Width", "Height", "PixelFormat" }, payload.InvalidatorNodes.Select(n => n.Name));
+                    Assert.Equal(new[] { "Mono8", "Mono16", "RGB8" }, server.Nodes.Get<EnumerationNode>("PixelFormat").Entries.Select(e => e.Symbolic));
+                    Assert.Same(payload, server.Nodes.Get<CategoryNode>("Root").Nodes.Last());
                 }
                 Assert.Equal(1, Host.RefCount(img));
             }
@@ -76,9 +87,9 @@ namespace Ixvevio.Tests
         {
             using (var server = new Server())
             {
-                var root = new CategoryNode("Root");
-                var width = new IntegerNode("Width");
-                var height = new IntegerNode("Height");
+                var root = new CategoryNode("Settings");
+                var width = new IntegerNode("SizeX");
+                var height = new IntegerNode("SizeY");
                 var enable = new BooleanNode("Enable");
                 var reset = new CommandNode("Reset");
                 var mode = new EnumerationNode("Mode");
@@ -93,8 +104,8 @@ namespace Ixvevio.Tests
                 INode[] all = { root, width, height, enable, reset, mode, offset, gain, gainAt4, counter, label, area };
                 foreach (INode node in all)
                     server.Nodes.Add(node);
-                Assert.Equal(all.Length, server.Nodes.Count);
-                Assert.Same(width, server.Nodes.Get<IntegerNode>("Width"));
+                Assert.Equal(all.Length + 5, server.Nodes.Count);
+                Assert.Same(width, server.Nodes.Get<IntegerNode>("SizeX"));
                 Assert.All(all, n => Assert.Same(server, n.Server));
 
                 foreach (INode node in new INode[] { width, height, mode, gain, label })
@@ -152,7 +163,7 @@ namespace Ixvevio.Tests
                 Assert.Equal(8, counter.Length);
 
                 // Unregistered and registered again, the category reads its children from the server.
-                Assert.True(server.Nodes.Remove("Root"));
+                Assert.True(server.Nodes.Remove("Settings"));
                 Assert.Null(root.Server);
                 Assert.Empty(root.Nodes);
                 server.Nodes.Add(root);
@@ -343,16 +354,16 @@ namespace Ixvevio.Tests
             using (var server = new Server())
             using (var loose = new IntegerNode("Loose"))
             {
-                var width = new IntegerNode("Width");
-                var root = new CategoryNode("Root");
+                var width = new IntegerNode("Exposure");
+                var root = new CategoryNode("Settings");
                 var area = new IntSwissKnifeNode("Area");
                 var gain = new Int32RegNode("Gain");
 
                 // The key must be the node's name, and a name is taken once.
-                Assert.Throws<ArgumentException>(() => server.Nodes.Add("Height", width));
+                Assert.Throws<ArgumentException>(() => server.Nodes.Add("Gain", width));
                 server.Nodes.Add(width);
                 Assert.Throws<InvalidOperationException>(() => server.Nodes.Add(width));
-                using (var twin = new IntegerNode("Width"))
+                using (var twin = new IntegerNode("Exposure"))
                     Assert.Throws<InvalidOperationException>(() => server.Nodes.Add(twin));
                 Assert.Throws<GevServerException>(() => new IntegerNode("no name"));
                 foreach (INode node in new INode[] { root, area, gain })

@@ -78,8 +78,8 @@ namespace Ixvevio.GevServer
             internal set
             {
                 base.Server = value;
-                // The base server is set first, then this list is filled. The inherited register
-                // lists are not refilled here.
+                // The base server is set first (it refills the inherited register lists), then this
+                // list is filled.
                 SelectedNodes.FillListFromNode();
             }
         }

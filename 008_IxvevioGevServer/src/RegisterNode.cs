@@ -30,6 +30,20 @@ namespace Ixvevio.GevServer
             AddressNodes = new NodeCollection<IInteger>(this, NodeList.Addresses);
         }
 
+        /// <summary>
+        /// Assigns a server to the node; the register lists are then filled from the native node.
+        /// </summary>
+        public override GevServer Server
+        {
+            get { return base.Server; }
+            internal set
+            {
+                base.Server = value;
+                InvalidatorNodes.FillListFromNode();
+                AddressNodes.FillListFromNode();
+            }
+        }
+
         #region Properties
 
         /// <summary>
