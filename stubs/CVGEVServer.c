@@ -133,8 +133,9 @@ static int putString(const char *s, char *buffer, size_t *size)
     return GS_OK;
   }
   if (*size < need) {
+    fail(GS_ERR_SIZE, "The buffer of %zu bytes is too small for %zu bytes.", *size, need);
     *size = need;
-    return fail(GS_ERR_SIZE, "The buffer of %zu bytes is too small for %zu bytes.", *size, need);
+    return GS_ERR_SIZE;
   }
   memcpy(buffer, s, need);
   *size = need;
@@ -168,10 +169,7 @@ static int listAdd(List *l, const char *key, GSNode *node)
 {
   if (l->n == l->cap) {
     size_t cap = l->cap ? 2 * l->cap : 8;
-    Entry *e = (Entry *)realloc(l->e, cap * sizeof(Entry));
-    if (!e)
-      return fail(GS_ERR_STATE, "Out of memory.");
-    l->e = e;
+    l->e = (Entry *)realloc(l->e, cap * sizeof(Entry));
     l->cap = cap;
   }
   l->e[l->n].key = strdup(key);
@@ -206,10 +204,7 @@ static int addCallback(Callbacks *cbs, int event, GSCallback cb, void *priv, int
     return fail(GS_ERR_ARG, "No callback or no place for its id.");
   if (cbs->n == cbs->cap) {
     size_t cap = cbs->cap ? 2 * cbs->cap : 8;
-    Callback *c = (Callback *)realloc(cbs->c, cap * sizeof(Callback));
-    if (!c)
-      return fail(GS_ERR_STATE, "Out of memory.");
-    cbs->c = c;
+    cbs->c = (Callback *)realloc(cbs->c, cap * sizeof(Callback));
     cbs->cap = cap;
   }
   cbs->c[cbs->n].cb = cb;
@@ -241,8 +236,6 @@ static void raise(CVCObj *obj, Callbacks *cbs, int event)
   if (!n)
     return;
   copy = (Callback *)malloc(n * sizeof(Callback));
-  if (!copy)
-    return;
   memcpy(copy, cbs->c, n * sizeof(Callback));
   ShareObject(obj);
   for (i = 0; i < n; i++)
@@ -297,10 +290,6 @@ static GSNode *newNode(const char *name, int nameSpace, int type)
     return NULL;
   }
   n = (GSNode *)cvcNew(sizeof(GSNode), TAG_NODE, destroyNode);
-  if (!n) {
-    fail(GS_ERR_STATE, "Out of memory.");
-    return NULL;
-  }
   n->type = type;
   n->str[I_NAME] = strdup(name);
   n->num[I_NAMESPACE] = nameSpace;
@@ -366,8 +355,6 @@ static unsigned char *regByte(GSServer *s, long long addr)
     if (p->base == base)
       return &p->data[addr - base];
   p = (Page *)calloc(1, sizeof(Page));
-  if (!p)
-    return NULL;
   p->base = base;
   p->next = s->pages;
   s->pages = p;
@@ -402,8 +389,6 @@ static int regAccess(GSNode *n, unsigned char *bytes, int write, int depth)
   int r = regAddress(n, &a, depth);
   for (i = 0; r >= 0 && i < len; i++) {
     unsigned char *b = regByte(n->server, a + i);
-    if (!b)
-      return fail(GS_ERR_STATE, "Out of memory.");
     if (write)
       *b = bytes[i];
     else
@@ -888,8 +873,6 @@ CVC_API int GSNGetAsString(void *node, char *buffer, size_t *size)
     return fail(GS_ERR_ARG, "Not a node handle.");
   if (n->type == T_STRINGREG) {
     char *s = (char *)calloc(1, (size_t)n->num[I_REGLENGTH] + 1);
-    if (!s)
-      return fail(GS_ERR_STATE, "Out of memory.");
     raise(&n->h, &n->events, E_READ);
     r = regAccess(n, (unsigned char *)s, 0, 0);
     if (r >= 0)
@@ -923,8 +906,6 @@ CVC_API int GSNSetAsString(void *node, const char *value)
     if ((long long)len > n->num[I_REGLENGTH])
       return fail(GS_ERR_RANGE, "%zu characters don't fit register '%s' of %lld bytes.", len, n->str[I_NAME], n->num[I_REGLENGTH]);
     b = (unsigned char *)calloc(1, (size_t)n->num[I_REGLENGTH]);
-    if (!b)
-      return fail(GS_ERR_STATE, "Out of memory.");
     memcpy(b, value, len);
     r = regAccess(n, b, 1, 0);
     free(b);
@@ -1197,10 +1178,6 @@ CVC_API void *CreateGevServerEx(int type)
     return NULL;
   }
   s = (GSServer *)cvcNew(sizeof(GSServer), TAG_SERVER, destroyServer);
-  if (!s) {
-    fail(GS_ERR_STATE, "Out of memory.");
-    return NULL;
-  }
   s->driver = type;
   s->sock = -1;
   s->acqMode = ACQ_AUTOMATIC;
@@ -1442,8 +1419,6 @@ static int sendImage(GSServer *s, void *image)
   bpv = (size_t)cvcBytesPerValue(img->dataType);
   total = (size_t)img->planes * (size_t)img->width * (size_t)img->height * bpv;
   data = (unsigned char *)malloc(total);
-  if (!data)
-    return fail(GS_ERR_STATE, "Out of memory.");
   for (p = 0; p < img->planes; p++)
     for (y = 0; y < img->height; y++)
       for (x = 0; x < img->width; x++, off += bpv)
@@ -1573,14 +1548,7 @@ CVC_API void *CreateInterfaceList(void)
     if (a->ifa_addr && a->ifa_addr->sa_family == AF_INET)
       n++;
   l = (IfList *)cvcNew(sizeof(IfList), TAG_IFLIST, destroyIfList);
-  if (l && n)
-    l->items = (Interface *)calloc(n, sizeof(Interface));
-  if (!l || (n && !l->items)) {
-    release(l);
-    freeifaddrs(all);
-    fail(GS_ERR_STATE, "Out of memory.");
-    return NULL;
-  }
+  l->items = (Interface *)calloc(n ? n : 1, sizeof(Interface));
   for (a = all; a; a = a->ifa_next) {
     Interface *it;
     if (!a->ifa_addr || a->ifa_addr->sa_family != AF_INET)
