@@ -100,8 +100,8 @@ public static int CubeGetMetaData(Ixvevio.Core.COMPOSITE imageCube, out Ixvevio.
   metaData = null;
   IntPtr ip_metaData = IntPtr.Zero;
   int hr = CVSpectralLib.CubeGetMetaData(imageCube, out ip_metaData);
-  // Same wrapping as CreateMetaData's shared overload, and only on success.
-  if (hr >= 0) metaData = new Ixvevio.SharedMetaData(ip_metaData, false);
+  // The cube keeps its own reference to the object, so the wrapper adds one; only on success.
+  if (hr >= 0) metaData = new Ixvevio.SharedMetaData(ip_metaData, true);
   return hr;
 }
 
@@ -121,9 +121,9 @@ public static int MetaDataGetFieldnameAsString(Ixvevio.Spectral.METADATA MetaDat
   fieldName = null;
   IntPtr ip_fieldName_l = IntPtr.Zero;
   int hr = CVSpectralLib.MetaDataGetFieldnameAsStringW(MetaData, (int)fieldIndex, IntPtr.Zero, out ip_fieldName_l);
-  // A reported length of 0 or 1 returns the first call's status and leaves fieldName null. Callers
-  // must therefore handle a null name even when the status is not negative.
-  if (ip_fieldName_l.ToInt64() <= 1) return hr;
+  // A reported length of 0 (the length counts no terminator) returns the first call's status and
+  // leaves fieldName null. Callers must therefore handle a null name even when the status is not negative.
+  if (ip_fieldName_l.ToInt64() < 1) return hr;
   // Capacity is the reported length plus one spare character. A reported length of 8 gives a
   // builder of capacity 9.
   StringBuilder pfieldName = new StringBuilder(ip_fieldName_l.ToInt32() + 1);
@@ -169,8 +169,8 @@ public static int MetaDataGetAsStringW(Ixvevio.Spectral.METADATA MetaData, Ixvev
   IntPtr ip_Value_l = IntPtr.Zero;
   // Size query only. With no buffer, the native call reports the length needed.
   int hr = CVSpectralLib.MetaDataGetAsStringW(MetaData, (int)fieldIndex, IntPtr.Zero, out ip_Value_l);
-  // Same cutoff as the field name getter: a length of at most 1 leaves Value null.
-  if (ip_Value_l.ToInt64() <= 1) return hr;
+  // Same cutoff as the field name getter: a length of 0 leaves Value null.
+  if (ip_Value_l.ToInt64() < 1) return hr;
 
   StringBuilder pValue = new StringBuilder(ip_Value_l.ToInt32() + 1);
   hr = CVSpectralLib.MetaDataGetAsStringW(MetaData, (int)fieldIndex, pValue, ref ip_Value_l);
@@ -195,8 +195,8 @@ public static int MetaDataGetAsStringArrayW(Ixvevio.Spectral.METADATA MetaData, 
   IntPtr ip_Element_l = IntPtr.Zero;
   // Size query for the string at ElementIndex in the array field.
   int hr = CVSpectralLib.MetaDataGetAsStringArrayW(MetaData, (int)fieldIndex, ElementIndex, IntPtr.Zero, out ip_Element_l);
-  // A length of at most 1 leaves Element null, whatever the status.
-  if (ip_Element_l.ToInt64() <= 1) return hr;
+  // A length of 0 leaves Element null, whatever the status.
+  if (ip_Element_l.ToInt64() < 1) return hr;
 
   StringBuilder pElement = new StringBuilder(ip_Element_l.ToInt32() + 1);
   hr = CVSpectralLib.MetaDataGetAsStringArrayW(MetaData, (int)fieldIndex, ElementIndex, pElement, ref ip_Element_l);
@@ -621,7 +621,7 @@ public static int CreateInterpolator(Ixvevio.Core.COMPOSITE ImageCube, Ixvevio.S
 public static int CreateInterpolator(Ixvevio.Core.COMPOSITE ImageCube, Ixvevio.Spectral.StdObserver Observer, Ixvevio.Spectral.StdIlluminant Illuminant, Ixvevio.Spectral.InterpolationMethod InterpolationFlag, out Ixvevio.SharedInterpolator Interpolator) {
     Ixvevio.Spectral.INTERPOLATOR ip_Interpolator;
    int hr = CreateInterpolator(ImageCube, Observer, Illuminant, InterpolationFlag, out ip_Interpolator) ;
-   if (hr < 0) Interpolator = null; else Interpolator = new Ixvevio.SharedInterpolator(ip_Interpolator) ;
+   if (hr < 0) Interpolator = null; else Interpolator = new Ixvevio.SharedInterpolator(ip_Interpolator, false) ;
    return hr;
 }
 
