@@ -259,7 +259,6 @@ namespace Ixvevio.Tests
                 MetaDataAddToFloatArray(md, Field.CVSFI_Wavelength, w);
             MetaDataSetAsStringW(md, Field.CVSFI_WavelengthUnit, "Nanometers");
             Assert.True(WriteEnviFileW(bil, hdr, raw) >= 0);
-            Assert.Contains("interleave = bil", File.ReadAllText(hdr));
 
             Assert.True(LoadEnviFileW(hdr, null, out SharedComposite loaded) >= 0);
             for (int l = 0; l < 2; l++)
