@@ -236,7 +236,7 @@ namespace Ixvevio
         }
 
         ///<summary>Lexicographical comparision of two SIL label objects.</summary>
-        public static int CompareLabels(SharedSilData DataA, SharedSilData DataB)
+        public static int CompareLabels(SharedSilLabel DataA, SharedSilLabel DataB)
         {
             return SilLib.SilCompareLabels(DataA.Handle, DataB.Handle);
         }
@@ -280,7 +280,7 @@ namespace Ixvevio
             int r;
             unsafe
             {
-                r = SilLib.SilTransformLabelList(inputSIL.Handle, new pfTransformSilLabel((nint pPrivate, nint nativeIn, out nint transformedOut) => NativeDataTransform(callback, pPrivate, nativeIn, out transformedOut)), IntPtr.Zero, out nativeOut);
+                r = SilLib.SilTransformDataList(inputSIL.Handle, new pfTransformSilData((nint pPrivate, nint nativeIn, out nint transformedOut) => NativeDataTransform(callback, pPrivate, nativeIn, out transformedOut)), IntPtr.Zero, out nativeOut);
             }
             if (r < 0) return null;
             if (nativeOut == IntPtr.Zero) return null;

@@ -711,7 +711,7 @@ namespace Evtetix.Ixvevio
         /* given data type                        */
         /******************************************/
         [DllImport(SILLIB)]
-        [return: MarshalAs(UnmanagedType.I4)]
+        [return: MarshalAs(UnmanagedType.Bool)]
         internal static extern bool SilVerifyDataCompatibility(
             IntPtr Data,
             IntPtr DataType
@@ -723,7 +723,7 @@ namespace Evtetix.Ixvevio
         /* given label type                       */
         /******************************************/
         [DllImport(SILLIB)]
-        [return: MarshalAs(UnmanagedType.I4)]
+        [return: MarshalAs(UnmanagedType.Bool)]
         internal static extern bool SilVerifyLabelCompatibility(
             IntPtr Label,
             IntPtr LabelType
