@@ -1083,6 +1083,7 @@ CVC_API int SilTransformLabelList(void *h, TransformFn fn, void *pPrivate, void 
     if (!res)
       continue;
     if (!(l = LABEL(res))) {
+      release(res);
       r = ERR_TYPE;
       break;
     }
