@@ -345,7 +345,7 @@ static int cmpLabel(const Label *a, const Label *b)
   return a->kind == KIND_STRING ? wcmp(a->str, b->str) : cmpFloats(a->vec, a->dim, b->vec, b->dim);
 }
 
-/* ---- lists ---- */
+/* ---- list internals ---- */
 
 static void linkItems(Data *d, Label *l)
 {
