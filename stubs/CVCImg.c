@@ -163,6 +163,56 @@ void cvcSetPixel(CVCImage *img, int plane, int x, int y, double value)
   }
 }
 
+size_t cvcWlen(const uint16_t *s)
+{
+  size_t n = 0;
+  while (s && s[n])
+    n++;
+  return n;
+}
+
+char *cvcToUtf8(const uint16_t *s)
+{
+  size_t n = cvcWlen(s), o = 0, i;
+  char *d = (char *)malloc(4 * n + 1);
+  if (!d)
+    return NULL;
+  for (i = 0; i < n; i++) {
+    uint32_t c = s[i];
+    if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
+      c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+    if (c < 0x80) d[o++] = (char)c;
+    else if (c < 0x800) { d[o++] = (char)(0xC0 | c >> 6); d[o++] = (char)(0x80 | (c & 0x3F)); }
+    else if (c < 0x10000) { d[o++] = (char)(0xE0 | c >> 12); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
+    else { d[o++] = (char)(0xF0 | c >> 18); d[o++] = (char)(0x80 | ((c >> 12) & 0x3F)); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
+  }
+  d[o] = 0;
+  return d;
+}
+
+uint16_t *cvcFromUtf8(const char *s, size_t n)
+{
+  const unsigned char *p = (const unsigned char *)s, *end = p + n;
+  uint16_t *d = (uint16_t *)malloc((n + 1) * sizeof(uint16_t));
+  size_t o = 0;
+  if (!d)
+    return NULL;
+  while (p < end) {
+    uint32_t c = *p++;
+    int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+    c &= more == 3 ? 0x07 : more == 2 ? 0x0F : more == 1 ? 0x1F : 0x7F;
+    while (more-- > 0 && p < end && (*p & 0xC0) == 0x80)
+      c = (c << 6) | (*p++ & 0x3F);
+    if (c >= 0x10000) {
+      d[o++] = (uint16_t)(0xD800 + ((c - 0x10000) >> 10));
+      d[o++] = (uint16_t)(0xDC00 + ((c - 0x10000) & 0x3FF));
+    } else
+      d[o++] = (uint16_t)c;
+  }
+  d[o] = 0;
+  return d;
+}
+
 /* The image source: what a camera or file loader of the runtime hands a caller. */
 
 CVC_API void *CreateImage(int width, int height, int planes, int dataType)

@@ -18,17 +18,9 @@ enum { CVSERR_ARG = -1, CVSERR_HANDLE = -2, CVSERR_INDEX = -3, CVSERR_TYPEMISMAT
 
 typedef uint16_t wch;
 
-static size_t wlen(const wch *s)
-{
-  size_t n = 0;
-  while (s && s[n])
-    n++;
-  return n;
-}
-
 static wch *wdup(const wch *s)
 {
-  size_t n = wlen(s);
+  size_t n = cvcWlen(s);
   wch *d = (wch *)malloc((n + 1) * sizeof(wch));
   if (d) {
     if (n)
@@ -38,52 +30,11 @@ static wch *wdup(const wch *s)
   return d;
 }
 
-/* UTF-16 to a new UTF-8 string. */
-static char *toUtf8(const wch *s)
-{
-  size_t n = wlen(s), i, o = 0;
-  char *d = (char *)malloc(n * 3 + 1);
-  if (!d)
-    return NULL;
-  for (i = 0; i < n; i++) {
-    unsigned c = s[i];
-    if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
-      c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-    if (c < 0x80) d[o++] = (char)c;
-    else if (c < 0x800) { d[o++] = (char)(0xC0 | c >> 6); d[o++] = (char)(0x80 | (c & 63)); }
-    else if (c < 0x10000) { d[o++] = (char)(0xE0 | c >> 12); d[o++] = (char)(0x80 | (c >> 6 & 63)); d[o++] = (char)(0x80 | (c & 63)); }
-    else { d[o++] = (char)(0xF0 | c >> 18); d[o++] = (char)(0x80 | (c >> 12 & 63)); d[o++] = (char)(0x80 | (c >> 6 & 63)); d[o++] = (char)(0x80 | (c & 63)); }
-  }
-  d[o] = 0;
-  return d;
-}
-
-/* n bytes of UTF-8 to a new UTF-16 string. */
-static wch *fromUtf8(const char *s, size_t n)
-{
-  wch *d = (wch *)malloc((n + 1) * sizeof(wch));
-  size_t i = 0, o = 0;
-  if (!d)
-    return NULL;
-  while (i < n) {
-    unsigned c = (unsigned char)s[i++];
-    int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
-    if (more)
-      c &= 0x3F >> more;
-    while (more-- > 0 && i < n)
-      c = c << 6 | ((unsigned char)s[i++] & 63);
-    if (c >= 0x10000) { c -= 0x10000; d[o++] = (wch)(0xD800 + (c >> 10)); d[o++] = (wch)(0xDC00 + (c & 0x3FF)); }
-    else d[o++] = (wch)c;
-  }
-  d[o] = 0;
-  return d;
-}
-
 /* Copies text of length len into buf, which holds *size characters plus the terminator, and
    reports the length without the terminator; a NULL buf only asks for the length. */
 static int giveString(const wch *text, wch *buf, size_t *size)
 {
-  size_t len = wlen(text), n;
+  size_t len = cvcWlen(text), n;
   if (!size)
     return CVSERR_ARG;
   if (buf) {
@@ -943,14 +894,14 @@ static void writeField(FILE *f, const Field *fd, const char *name)
       fputs(", ", f);
     if (t == FT_FLOAT) fprintf(f, "%.17g", fd->f[e]);
     else if (t == FT_INTEGER) fprintf(f, "%lld", (long long)fd->i[e]);
-    else { char *u = toUtf8(fd->s[e]); fputs(u ? u : "", f); free(u); }
+    else { char *u = cvcToUtf8(fd->s[e]); fputs(u ? u : "", f); free(u); }
   }
   fprintf(f, "%s\n", arr ? "}" : "");
 }
 
 static FILE *openW(const wch *name, const char *mode)
 {
-  char *u = toUtf8(name);
+  char *u = cvcToUtf8(name);
   FILE *f = u ? fopen(u, mode) : NULL;
   free(u);
   return f;
@@ -1031,7 +982,7 @@ static void storeField(CVSMeta *m, int k, char *value)
       return;
     if (t == FT_INTEGER) f->i[0] = strtoll(value, NULL, 10);
     else if (t == FT_FLOAT) f->f[0] = strtod(value, NULL);
-    else f->s[0] = fromUtf8(value, strlen(value));
+    else f->s[0] = cvcFromUtf8(value, strlen(value));
     return;
   }
   if (*p == '{') p++;
@@ -1045,7 +996,7 @@ static void storeField(CVSMeta *m, int k, char *value)
     if (*item && !place(m, k, t, &f)) {
       if (t == FT_INTEGERARRAY) f->i[f->n - 1] = strtoll(item, NULL, 10);
       else if (t == FT_FLOATARRAY) f->f[f->n - 1] = strtod(item, NULL);
-      else f->s[f->n - 1] = fromUtf8(item, strlen(item));
+      else f->s[f->n - 1] = cvcFromUtf8(item, strlen(item));
     }
     if (!next) break;
     p = next + 1;
@@ -1115,7 +1066,7 @@ CVC_API int CVSLoadEnviFileW(const wch *headerName, const wch *binaryName, void 
   for (k = 0; k < 3; k++)
     dims[k] = (int)metaInt(m, FI_SAMPLES + k, 0);
   if (m->field[FI_INTERLEAVE].defined && m->field[FI_INTERLEAVE].n) {
-    char *u = toUtf8(m->field[FI_INTERLEAVE].s[0]);
+    char *u = cvcToUtf8(m->field[FI_INTERLEAVE].s[0]);
     for (layout = 2; layout > 0 && u && strcmp(u, interleaveName[layout]); layout--)
       ;
     free(u);
@@ -1124,7 +1075,7 @@ CVC_API int CVSLoadEnviFileW(const wch *headerName, const wch *binaryName, void 
   if (!(c = newContinuous(dims, envi((int)metaInt(m, FI_DATATYPE, 0), 0), layout)) || offset < 0)
     err = CVSERR_FORMAT;
   dataName = binaryName ? wdup(binaryName) : wdup(headerName);
-  n = wlen(dataName);
+  n = cvcWlen(dataName);
   if (!binaryName && n > 4 && dataName[n - 4] == '.' && tolower(dataName[n - 3]) == 'h' && tolower(dataName[n - 2]) == 'd' && tolower(dataName[n - 1]) == 'r')
     dataName[n - 4] = 0;
   if (!err) {
@@ -1212,7 +1163,7 @@ static size_t cubeWavelengths(CVSCube *c, double **wl)
   if (!m || !m->field[FI_WAVELENGTH].defined || (n = m->field[FI_WAVELENGTH].n) != (size_t)c->dims[2])
     return 0;
   if (m->field[FI_WAVELENGTHUNIT].defined && m->field[FI_WAVELENGTHUNIT].n) {
-    char *u = toUtf8(m->field[FI_WAVELENGTHUNIT].s[0]);
+    char *u = cvcToUtf8(m->field[FI_WAVELENGTHUNIT].s[0]);
     if (u && (tolower((unsigned char)u[0]) == 'm' && tolower((unsigned char)u[1]) == 'i'))
       scale = 1000;
     free(u);

@@ -95,56 +95,10 @@ typedef struct TestResult {
 
 /* ---- strings ---- */
 
-static size_t wlen(const uint16_t *s)
-{
-  size_t n = 0;
-  while (s[n])
-    n++;
-  return n;
-}
-
-static char *utf8(const uint16_t *s)
-{
-  size_t n = wlen(s), o = 0, i;
-  char *d = (char *)malloc(4 * n + 1);
-  for (i = 0; i < n; i++) {
-    uint32_t c = s[i];
-    if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
-      c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-    if (c < 0x80) d[o++] = (char)c;
-    else if (c < 0x800) { d[o++] = (char)(0xC0 | c >> 6); d[o++] = (char)(0x80 | (c & 0x3F)); }
-    else if (c < 0x10000) { d[o++] = (char)(0xE0 | c >> 12); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
-    else { d[o++] = (char)(0xF0 | c >> 18); d[o++] = (char)(0x80 | ((c >> 12) & 0x3F)); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
-  }
-  d[o] = 0;
-  return d;
-}
-
-static uint16_t *utf16(const char *s)
-{
-  const unsigned char *p = (const unsigned char *)s;
-  uint16_t *d = (uint16_t *)malloc((strlen(s) + 1) * sizeof(uint16_t));
-  size_t o = 0;
-  while (*p) {
-    uint32_t c = *p++;
-    int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
-    c &= more == 3 ? 0x07 : more == 2 ? 0x0F : more == 1 ? 0x1F : 0x7F;
-    while (more-- > 0 && (*p & 0xC0) == 0x80)
-      c = (c << 6) | (*p++ & 0x3F);
-    if (c >= 0x10000) {
-      d[o++] = (uint16_t)(0xD800 + ((c - 0x10000) >> 10));
-      d[o++] = (uint16_t)(0xDC00 + ((c - 0x10000) & 0x3FF));
-    } else
-      d[o++] = (uint16_t)c;
-  }
-  d[o] = 0;
-  return d;
-}
-
 /* At most max characters, terminator included. */
 static void copyLabel(uint16_t *target, size_t max, const uint16_t *label)
 {
-  size_t n = wlen(label);
+  size_t n = cvcWlen(label);
   if (!target || !max)
     return;
   if (n > max - 1)
@@ -159,7 +113,7 @@ static FILE *openW(const uint16_t *file, const char *mode)
   FILE *f;
   if (!file)
     return NULL;
-  path = utf8(file);
+  path = cvcToUtf8(file);
   f = fopen(path, mode);
   free(path);
   return f;
@@ -274,12 +228,12 @@ static uint16_t *readLabel(FILE *f)
   n = strlen(buf);
   while (n && (buf[n - 1] == '\n' || buf[n - 1] == '\r'))
     buf[--n] = 0;
-  return utf16(buf);
+  return cvcFromUtf8(buf, strlen(buf));
 }
 
 static void writeLabel(FILE *f, const uint16_t *label)
 {
-  char *s = utf8(label);
+  char *s = cvcToUtf8(label);
   fprintf(f, "label %s\n", s);
   free(s);
 }

@@ -110,17 +110,9 @@ static void refsRemove(Refs *r, const void *p)
     refsRemoveAt(r, i);
 }
 
-static size_t wlen(const uint16_t *s)
-{
-  size_t n = 0;
-  while (s[n])
-    n++;
-  return n;
-}
-
 static uint16_t *wdup(const uint16_t *s)
 {
-  size_t n = wlen(s) + 1;
+  size_t n = cvcWlen(s) + 1;
   uint16_t *d = (uint16_t *)malloc(n * sizeof(uint16_t));
   memcpy(d, s, n * sizeof(uint16_t));
   return d;
@@ -131,24 +123,6 @@ static int wcmp(const uint16_t *a, const uint16_t *b)
   while (*a && *a == *b)
     a++, b++;
   return *a < *b ? -1 : *a > *b;
-}
-
-/* UTF-16 path to UTF-8 for fopen. */
-static char *utf8(const uint16_t *s)
-{
-  size_t n = wlen(s), o = 0, i;
-  char *d = (char *)malloc(4 * n + 1);
-  for (i = 0; i < n; i++) {
-    uint32_t c = s[i];
-    if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
-      c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-    if (c < 0x80) d[o++] = (char)c;
-    else if (c < 0x800) { d[o++] = (char)(0xC0 | c >> 6); d[o++] = (char)(0x80 | (c & 0x3F)); }
-    else if (c < 0x10000) { d[o++] = (char)(0xE0 | c >> 12); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
-    else { d[o++] = (char)(0xF0 | c >> 18); d[o++] = (char)(0x80 | ((c >> 12) & 0x3F)); d[o++] = (char)(0x80 | ((c >> 6) & 0x3F)); d[o++] = (char)(0x80 | (c & 0x3F)); }
-  }
-  d[o] = 0;
-  return d;
 }
 
 /* Size-then-fill: no target reports the size; a target of too small a size is an error. */
@@ -637,7 +611,7 @@ CVC_API int SilGetStringLabelW(void *h, uint16_t *target, size_t *size)
   Label *l = LABEL(h);
   if (!l || l->kind != KIND_STRING)
     return ERR_PARAM;
-  return copyOut(target, size, l->str, wlen(l->str) + 1, sizeof(uint16_t));
+  return copyOut(target, size, l->str, cvcWlen(l->str) + 1, sizeof(uint16_t));
 }
 
 CVC_API int SilGetFloatVectorData(void *h, float *target, size_t *size)
@@ -989,7 +963,7 @@ CVC_API int SilGetCommentW(void *h, uint16_t *target, size_t *size)
   if (!s)
     return ERR_PARAM;
   c = s->comment ? s->comment : empty;
-  return copyOut(target, size, c, wlen(c) + 1, sizeof(uint16_t));
+  return copyOut(target, size, c, cvcWlen(c) + 1, sizeof(uint16_t));
 }
 
 CVC_API int SilSetCommentW(void *h, const uint16_t *comment)
@@ -1170,7 +1144,7 @@ static void writeDate(FILE *f, const SystemTime *t)
 
 static void writeString(FILE *f, const uint16_t *s)
 {
-  size_t i, n = s ? wlen(s) : 0;
+  size_t i, n = s ? cvcWlen(s) : 0;
   fprintf(f, " %zu", n);
   for (i = 0; i < n; i++)
     fprintf(f, " %u", s[i]);
@@ -1210,7 +1184,7 @@ CVC_API int SilStoreW(void *h, const uint16_t *file)
   int i, bad;
   if (!s || !file)
     return ERR_PARAM;
-  path = utf8(file);
+  path = cvcToUtf8(file);
   f = fopen(path, "w");
   free(path);
   if (!f)
@@ -1334,7 +1308,7 @@ CVC_API int SilLoadW(const uint16_t *file, void **out)
   *out = NULL;
   if (!file)
     return ERR_PARAM;
-  path = utf8(file);
+  path = cvcToUtf8(file);
   f = fopen(path, "r");
   free(path);
   if (!f)

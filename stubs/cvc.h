@@ -3,6 +3,7 @@
 #ifndef CVC_H
 #define CVC_H
 #include <stddef.h>
+#include <stdint.h>
 #ifdef __cplusplus
 extern "C" {
 #endif
@@ -53,6 +54,12 @@ CVC_API CVCImage *cvcCreateView(CVCObj *parent, int width, int height, int plane
 CVC_API int cvcBytesPerValue(int dataType);
 CVC_API double cvcGetPixel(const CVCImage *img, int plane, int x, int y);
 CVC_API void cvcSetPixel(CVCImage *img, int plane, int x, int y, double value);
+
+/* UTF-16 text (the wide entry points) to and from new UTF-8 strings; the caller frees them. */
+CVC_API size_t cvcWlen(const uint16_t *s);
+CVC_API char *cvcToUtf8(const uint16_t *s);
+/* n bytes of UTF-8 to a new terminated UTF-16 string. */
+CVC_API uint16_t *cvcFromUtf8(const char *s, size_t n);
 
 /* The runtime's own entry points. */
 CVC_API int ShareObject(void *obj);
