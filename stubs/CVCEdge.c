@@ -12,8 +12,7 @@
 #define TAG_EDGR CVC_TAG('E', 'D', 'G', 'R')
 #define COLORMAX 255.0
 
-/* Area: origin, the corner beside it along the search (x) side, the corner beside it along y. */
-typedef struct { double x0, y0, x1, y1, x2, y2; } TArea;
+/* Areas (cvc.h's TArea): the search runs along the x side, from the origin to (x1, y1). */
 /* Position in the image and quality: the signed slope at the edge; in grey values / 255 for the
    finders, relative to the signal's range for zero crossings. */
 typedef struct { double x, y, quality; } TEdgeResult;

@@ -163,6 +163,17 @@ void cvcSetPixel(CVCImage *img, int plane, int x, int y, double value)
   }
 }
 
+int cvcInArea(const TArea *a, double x, double y)
+{
+  double ux = a->x1 - a->x0, uy = a->y1 - a->y0, vx = a->x2 - a->x0, vy = a->y2 - a->y0;
+  double det = ux * vy - uy * vx, px = x - a->x0, py = y - a->y0, u, v;
+  if (det == 0)
+    return 0;
+  u = (px * vy - py * vx) / det;
+  v = (ux * py - uy * px) / det;
+  return u >= 0 && u < 1 && v >= 0 && v < 1;
+}
+
 size_t cvcWlen(const uint16_t *s)
 {
   size_t n = 0;

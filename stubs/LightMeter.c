@@ -20,8 +20,6 @@
 #define LM_MAX_STOPWATCH 2    /* 0: seconds of the last execute, 1: seconds of all executes */
 #define LM_TAG CVC_TAG('L', 'M', 'T', 'R')
 
-typedef struct TArea { double x0, y0, x1, y1, x2, y2; } TArea;
-
 typedef struct LMPlane {
   TArea area;
   int entireImage, process, useCS, density;
@@ -372,19 +370,6 @@ CVC_API int LMGetDataBufferEntries(void *lmh, int planeIndex, intptr_t *entries)
   return LM_OK;
 }
 
-/* Pixel (x, y) lies in the parallelogram origin + u (corner1 - origin) + v (corner2 - origin)
-   for u, v in [0, 1). */
-static int inArea(const TArea *a, double x, double y)
-{
-  double ux = a->x1 - a->x0, uy = a->y1 - a->y0, vx = a->x2 - a->x0, vy = a->y2 - a->y0;
-  double det = ux * vy - uy * vx, px = x - a->x0, py = y - a->y0, u, v;
-  if (det == 0)
-    return 0;
-  u = (px * vy - py * vx) / det;
-  v = (ux * py - uy * px) / det;
-  return u >= 0 && u < 1 && v >= 0 && v < 1;
-}
-
 static int histogramBin(const LMInst *lm, const LMPlane *pl, double value)
 {
   int shift = (lm->image->dataType & 0xff) - pl->density, top = (1 << pl->density) - 1;
@@ -420,7 +405,7 @@ CVC_API int LMExecute(void *lmh)
     for (y = 0; y < img->height; y++)
       for (x = 0; x < img->width; x++) {
         double v;
-        if (!pl->entireImage && !inArea(&pl->area, x, y))
+        if (!pl->entireImage && !cvcInArea(&pl->area, x, y))
           continue;
         v = cvcGetPixel(img, p, x, y);
         if (pl->count == 0 || v < pl->min)

@@ -55,6 +55,12 @@ CVC_API int cvcBytesPerValue(int dataType);
 CVC_API double cvcGetPixel(const CVCImage *img, int plane, int x, int y);
 CVC_API void cvcSetPixel(CVCImage *img, int plane, int x, int y, double value);
 
+/* The runtime's area: origin (x0, y0) and the corners beside it along x (x1, y1) and y (x2, y2). */
+typedef struct TArea { double x0, y0, x1, y1, x2, y2; } TArea;
+/* Whether (x, y) lies in the parallelogram origin + u (corner1 - origin) + v (corner2 - origin)
+   for u, v in [0, 1). */
+CVC_API int cvcInArea(const TArea *a, double x, double y);
+
 /* UTF-16 text (the wide entry points) to and from new UTF-8 strings; the caller frees them. */
 CVC_API size_t cvcWlen(const uint16_t *s);
 CVC_API char *cvcToUtf8(const uint16_t *s);

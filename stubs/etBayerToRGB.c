@@ -12,7 +12,6 @@
 #define WB_ONE 4096          /* scale factor 1.0: the factors are fixed point with 12 bits */
 
 typedef struct WB { int r, g, b; } WB;
-typedef struct TArea { double x0, y0, x1, y1, x2, y2; } TArea;
 
 enum { PM_GREENBLUE, PM_BLUEGREEN, PM_REDGREEN, PM_GREENRED };
 enum { RGB_INTERPOLATE = 1, RGB_NEIGHBOUR, RGB_HALF };
@@ -123,19 +122,6 @@ static int checkModes(int pm, int rgbMode, int gammaMode)
   return 0;
 }
 
-/* Pixel (x, y) lies in the parallelogram origin + u (corner1 - origin) + v (corner2 - origin)
-   for u, v in [0, 1). */
-static int inArea(const TArea *a, double x, double y)
-{
-  double ux = a->x1 - a->x0, uy = a->y1 - a->y0, vx = a->x2 - a->x0, vy = a->y2 - a->y0;
-  double det = ux * vy - uy * vx, px = x - a->x0, py = y - a->y0, u, v;
-  if (det == 0)
-    return 0;
-  u = (px * vy - py * vx) / det;
-  v = (ux * py - uy * px) / det;
-  return u >= 0 && u < 1 && v >= 0 && v < 1;
-}
-
 CVC_API int etWhiteBalance(void *imgIn, int pixelMode, int wbMode, TArea *area, WB *wb)
 {
   CVCImage *in;
@@ -151,7 +137,7 @@ CVC_API int etWhiteBalance(void *imgIn, int pixelMode, int wbMode, TArea *area, 
     return 0;
   for (y = 0; y < in->height; y++)
     for (x = 0; x < in->width; x++)
-      if (inArea(area, x, y)) {
+      if (cvcInArea(area, x, y)) {
         c = colourAt(pixelMode, x, y);
         sum[c] += cvcGetPixel(in, 0, x, y);
         n[c]++;
