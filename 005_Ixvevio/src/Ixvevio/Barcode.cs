@@ -1374,7 +1374,7 @@ namespace Ixvevio
 
             // A negative handle value is an error code. Example: -105 is returned as
             // ErrorCode.NoFreeConfiguration, with config set to null.
-            if (retValue.ToInt32() < 0)
+            if (retValue.ToInt64() < 0)
             {
                 config = null;
                 // The explicit cast from IntPtr to short passes through int and keeps the low 16
