@@ -7,6 +7,7 @@
 #include <chrono>
 #include <cmath>
 #include <cstdio>
+#include <cstddef>
 #include <cstring>
 #include <initializer_list>
 #include <string>
@@ -463,8 +464,9 @@ struct Info {
   short grade_modulation, grade_fixed_pattern_damage, grade_format_information, grade_version_information,
       code_out_of_aoi, code_quiet_zone_out_of_aoi, subgrade[6], r_min, r_max, global_threshold,
       grade_reflectance_margin;
+  short byte_count, barcodes_found, read_complete_percent; /* only in the newer wrapper's Info */
 };
-static_assert(sizeof(QualityInfo) == 160 && sizeof(Info) == 360, "layout of the wrappers' Info");
+static_assert(sizeof(QualityInfo) == 160 && offsetof(Info, byte_count) == 360 && sizeof(Info) == 368, "layout of the wrappers' Info");
 
 struct Rect { int left, top, right, bottom; };
 
@@ -532,9 +534,11 @@ static Results readPass(const Plane &pl, BarcodeFormats fmts, bool invert, bool 
   return rs;
 }
 
-/* Every active symbology that zxing-cpp reads, split by its inverse and mirror settings. */
-static bool findCode(const Config *cf, const Plane &pl, int direction, int only, Found &out)
+/* Every active symbology that zxing-cpp reads, split by its inverse and mirror settings; out gets
+   the first code found, the result is the number of codes found in that pass. */
+static int findCode(const Config *cf, const Plane &pl, int direction, int only, Found &out)
 {
+  int found = 0;
   for (int pass = 0; pass < 4; pass++) {
     bool invert = pass & 1, mirror = pass & 2;
     BarcodeFormats fmts;
@@ -560,6 +564,8 @@ static bool findCode(const Config *cf, const Plane &pl, int direction, int only,
       bool digits = g == G_C128 || g == G_C39 || g == G_C93 || g == G_CODABAR || g == G_I25;
       if (digits && (n < cf->v[g][1] || n > cf->v[g][2]))
         continue;
+      if (found++)
+        continue;
       out.result = r;
       out.type = formats[i].type;
       out.group = g;
@@ -567,10 +573,11 @@ static bool findCode(const Config *cf, const Plane &pl, int direction, int only,
         out.pt[k][0] = r.position()[k].x;
         out.pt[k][1] = r.position()[k].y;
       }
-      return true;
     }
+    if (found)
+      return found;
   }
-  return false;
+  return 0;
 }
 
 static double reflectance(double grey, int rMinRef, int rMaxRef)
@@ -812,9 +819,12 @@ static short decode(bool teach, void *image, int plane, Rect *rc, int direction,
   code[0] = 0;
   Found fd;
   short ret = 0;
-  if (findCode(cf, pl, direction, teach ? T_DATAMATRIX : 0, fd)) {
+  if (int count = findCode(cf, pl, direction, teach ? T_DATAMATRIX : 0, fd)) {
     std::string text = fd.result.text();
     int n = std::min((int)text.size(), maxNum - 1);
+    in.byte_count = (short)text.size();
+    in.barcodes_found = (short)count;
+    in.read_complete_percent = (short)(text.empty() ? 100 : n * 100 / (int)text.size());
     memcpy(code, text.data(), n);
     code[n] = 0;
     ret = teach ? 0 : (short)n;
@@ -898,6 +908,33 @@ CVC_API short CvcBcDecodeBarcode(void *image, int plane, Rect *rc, int direction
 CVC_API short CvcBcTeachDottedDataMatrix(void *image, int plane, Rect *rc, int direction, void *config, char *code, short maxNum, Info *info, short sizeOfInfo)
 {
   return decode(true, image, plane, rc, direction, config, code, maxNum, info, sizeOfInfo);
+}
+
+/* Items of a result: 106 is the name of the code type. */
+CVC_API short CvcBcGetDecodeInfoFromResultEx(const Info *info, int item, int *intValue, int *charValue, int bufferSize, char *buffer)
+{
+  static const struct { int type; const char *name; } names[] = {
+    {T_CODE128, "Code 128"}, {T_CODABAR, "Codabar"}, {T_EAN13, "EAN-13"}, {T_EAN8, "EAN-8"}, {T_UPCA, "UPC-A"},
+    {T_UPCE, "UPC-E"}, {T_PDF417, "PDF417"}, {T_DATAMATRIX, "Data Matrix"}, {T_CODE39, "Code 39"},
+    {T_CODE93, "Code 93"}, {T_I25, "Interleaved 2 of 5"}, {T_RSS, "GS1 DataBar"}, {T_QR, "QR Code"},
+  };
+  if (!info || item != 106)
+    return ParameterError;
+  const char *name = "";
+  for (auto &n : names)
+    if (n.type == info->type)
+      name = n.name;
+  int len = (int)strlen(name), n = 0;
+  if (buffer && bufferSize > 0) {
+    n = std::min(len, bufferSize - 1);
+    memcpy(buffer, name, n);
+    buffer[n] = 0;
+  }
+  if (intValue)
+    *intValue = len;
+  if (charValue)
+    *charValue = n;
+  return NoError;
 }
 
 } /* extern "C" */

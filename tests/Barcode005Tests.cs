@@ -43,13 +43,14 @@ namespace Ixvevio.Tests
 
         /// <summary>
         /// An 8-bit image with the EAN-13 code drawn at x0 = 33, modules 3 pixels wide, bars from
-        /// y 20 to 79; dark and light are the grey values of the bars and of the background.
+        /// y 20 to 79; dark and light are the grey values of the bars and of the background; turned
+        /// swaps x and y (horizontal bars).
         /// </summary>
-        internal static IntPtr DrawEan13(string twelve, out string digits, byte dark = 20, byte light = 220)
+        internal static IntPtr DrawEan13(string twelve, out string digits, byte dark = 20, byte light = 220, bool turned = false)
         {
             string m = Ean13Modules(twelve, out digits);
-            return Host.Image8(360, 100, 1, (p, x, y) =>
-                y >= 20 && y < 80 && x >= 33 && x < 33 + 3 * m.Length && m[(x - 33) / 3] == '1' ? dark : light);
+            Func<int, int, byte> at = (x, y) => y >= 20 && y < 80 && x >= 33 && x < 33 + 3 * m.Length && m[(x - 33) / 3] == '1' ? dark : light;
+            return turned ? Host.Image8(100, 360, 1, (p, x, y) => at(y, x)) : Host.Image8(360, 100, 1, (p, x, y) => at(x, y));
         }
 
         // A 10x10 data matrix holding "123456", row by row, 1 = dark module.

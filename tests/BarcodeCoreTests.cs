@@ -21,7 +21,7 @@ namespace Ixvevio.Tests
             Assert.Equal(10, keys.Count);
             foreach (var key in keys)
                 Assert.False(string.IsNullOrWhiteSpace((string)key.GetValue(null)), key.Name);
-            Assert.Equal("Argument has to be between {0} and {1}",
+            Assert.Equal("Argument has to be between {0} and {2}",
                 messages.GetProperty("ValueOutOfRange", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
         }
 

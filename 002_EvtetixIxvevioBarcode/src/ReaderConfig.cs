@@ -131,6 +131,7 @@ namespace Evtetix.Ixvevio.Barcode
             {Symbology.UpcE, typeof (Configuration.UpcE)},
             {Symbology.Pdf417, typeof (Configuration.Pdf417)},
             {Symbology.DataMatrix, typeof (Configuration.DataMatrix)},
+            {Symbology.PharmaCode2D, typeof (Configuration.DataMatrix)},
             {Symbology.Code39, typeof (Configuration.Code39)},
             {Symbology.Code93, typeof (Configuration.Code93)},
             {Symbology.Discrete2of5, typeof (Configuration.Discrete2Of5)},
@@ -246,8 +247,8 @@ namespace Evtetix.Ixvevio.Barcode
 
             foreach ( var item in ConfigurationMapping )
             {
-                if ( item.Value == null )
-                    continue; // constant Symbology.None maps to 'null'
+                if ( item.Value == null || item.Key == Symbology.PharmaCode2D )
+                    continue; // constant Symbology.None maps to 'null'; PharmaCode2D is kept as DataMatrix
 
                 Configuration.Base configInstance;
                 if ( ( configInstance = item.Value.GetConstructor( Type.EmptyTypes ).Invoke( Type.EmptyTypes ) as Configuration.Base ) != null )
@@ -379,7 +380,7 @@ namespace Evtetix.Ixvevio.Barcode
                 // MaxTimeLimit is short.MaxValue milliseconds (32767), so the rounded value always
                 // fits the short cast. Math.Round rounds midpoints to even, so 1234.5 ms becomes
                 // 1234.
-                if ( value.Milliseconds < 0 || value > MaxTimeLimit )
+                if ( value.TotalMilliseconds < 0 || value > MaxTimeLimit )
                     throw new ArgumentOutOfRangeException( "TimeLimit", string.Format( Properties.Messages.ValueOutOfRange, "0 ms", "TimeLimit", string.Format( "{0} ms", MaxTimeLimit.TotalMilliseconds ) ) );
                 else
                     BarcodeLib.SetTimeLimit( Handle, (short)Math.Round( value.TotalMilliseconds ) );
@@ -538,7 +539,7 @@ namespace Evtetix.Ixvevio.Barcode
                 sym = Symbology.DataMatrix;
 
             if ( config == null )
-                _configs.Remove( sym );
+                Remove( sym );
             else
             {
                 // Replaces any existing entry and writes it to the native handle at once, enabled.

@@ -131,7 +131,7 @@ namespace Evtetix.Ixvevio.Barcode.Properties {
         }
         
         /// <summary>
-        ///   查找类似 Argument has to be between {0} and {1} 的本地化字符串。
+        ///   查找类似 Argument has to be between {0} and {2} 的本地化字符串。
         /// </summary>
         internal static string ValueOutOfRange {
             get {
