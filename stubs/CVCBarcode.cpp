@@ -607,7 +607,7 @@ static void grade1D(const Config *cf, const Plane &pl, const Found &fd, QualityI
     double len = std::hypot(bx - ax, by - ay);
     if (len < 2)
       continue;
-    double ux = (bx - ax) / len, uy = (by - ay) / len, ext = std::max(10.0, 0.1 * len);
+    double ux = (bx - ax) / len, uy = (by - ay) / len, ext = std::round(std::max(10.0, 0.1 * len));
     std::vector<double> prof;
     std::vector<uint8_t> grey;
     for (double d = -ext; d <= len + ext; d += 1.0) {

@@ -180,7 +180,8 @@ namespace Ixvevio.Tests
             // The stored activity decides what is read: EAN-13 off in a, so the drawn code is not found.
             IntPtr img = DrawEan13("400638133393", out _);
             Assert.Equal(Barcode.DecodeCode.NothingFound, Barcode.DecodeBarcode(new Image.IMG(img), 0, Whole, Barcode.Direction.OMNI, a, out string code, 100, out _));
-            Assert.Equal(Barcode.DecodeCode.Success, Barcode.DecodeBarcode(new Image.IMG(img), 0, Whole, Barcode.Direction.OMNI, Barcode.CreateConfiguration(true), out code, 100, out _));
+            Barcode.SetEAN13(a, true, true, true, false, false);
+            Assert.Equal(Barcode.DecodeCode.Success, Barcode.DecodeBarcode(new Image.IMG(img), 0, Whole, Barcode.Direction.OMNI, a, out code, 100, out Barcode.Info _));
             Host.Release(img);
             Barcode.DeleteConfiguration(a);
             Barcode.DeleteConfiguration(b);
