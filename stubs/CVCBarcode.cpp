@@ -1,6 +1,5 @@
-/* Stand-in for the native barcode library "CVCBarcode", which can't be had here. It keeps every
-   setting of its configurations, saves/loads them as text, decodes through zxing-cpp and grades the
-   found code from its pixels. */
+/* Stand-in for the native barcode library "CVCBarcode", which can't be had here: keeps and saves settings,
+   decodes through zxing-cpp and grades the found code from its pixels. */
 #include "cvc.h"
 #include <ZXing/ReadBarcode.h>
 #include <algorithm>
@@ -509,7 +508,7 @@ struct Found {
   double pt[4][2]; /* corners in area coordinates: top left, top right, bottom right, bottom left */
 };
 
-static Results readPass(const Plane &pl, BarcodeFormats fmts, bool invert, bool mirror, int direction, bool oneLine)
+static Results readPass(const Config *cf, const Plane &pl, BarcodeFormats fmts, bool invert, bool mirror, int direction, bool oneLine)
 {
   if (fmts.empty())
     return {};
@@ -521,6 +520,8 @@ static Results readPass(const Plane &pl, BarcodeFormats fmts, bool invert, bool 
     }
   DecodeHints hints;
   hints.setFormats(fmts).setTryHarder(true).setTryRotate(direction != 1).setTryDownscale(false);
+  hints.setTryCode39ExtendedMode(cf->v[G_C39][7]).setValidateCode39CheckSum(cf->v[G_C39][4]);
+  hints.setValidateITFCheckSum(cf->v[G_I25][4]).setReturnCodabarStartEnd(cf->v[G_CODABAR][6]);
   if (oneLine)
     hints.setMinLineCount(1).setTryRotate(false);
   Results rs = ReadBarcodes(ImageView(buf.data(), pl.w, pl.h, ImageFormat::Lum), hints);
@@ -554,7 +555,7 @@ static int findCode(const Config *cf, const Plane &pl, int direction, int only, 
         continue;
       fmts |= f.format;
     }
-    for (Result &r : readPass(pl, fmts, invert, mirror, direction, false)) {
+    for (Result &r : readPass(cf, pl, fmts, invert, mirror, direction, false)) {
       if (!r.isValid() || !fmts.testFlag(r.format()))
         continue;
       int i = 0;
@@ -661,7 +662,7 @@ static void grade1D(const Config *cf, const Plane &pl, const Found &fd, QualityI
     double mod = sc > 0 ? ecmin / sc : 0, defects = sc > 0 ? ernmax / sc : 1, decodability = std::max(0.0, 1 - 2 * dev);
     Plane row{(int)grey.size(), 1, 0, 0, grey};
     bool ok = false;
-    for (Result &r : readPass(row, fd.result.format(), false, false, 1, true))
+    for (Result &r : readPass(cf, row, fd.result.format(), false, false, 1, true))
       ok = ok || (r.isValid() && r.text() == fd.result.text());
     decoded += ok;
     int g[7] = {ok ? 4 : 0, rmin <= 0.5 * rmax ? 4 : 0, gradeSC(sc), ecmin >= 15 ? 4 : 0, gradeMOD(mod), gradeDEF(defects), gradeDCD(decodability)};
