@@ -182,6 +182,18 @@ size_t cvcWlen(const uint16_t *s)
   return n;
 }
 
+uint16_t *cvcWdup(const uint16_t *s)
+{
+  size_t n = cvcWlen(s);
+  uint16_t *d = (uint16_t *)malloc((n + 1) * sizeof(uint16_t));
+  if (d) {
+    if (n)
+      memcpy(d, s, n * sizeof(uint16_t));
+    d[n] = 0;
+  }
+  return d;
+}
+
 char *cvcToUtf8(const uint16_t *s)
 {
   size_t n = cvcWlen(s), o = 0, i;

@@ -18,18 +18,6 @@ enum { CVSERR_ARG = -1, CVSERR_HANDLE = -2, CVSERR_INDEX = -3, CVSERR_TYPEMISMAT
 
 typedef uint16_t wch;
 
-static wch *wdup(const wch *s)
-{
-  size_t n = cvcWlen(s);
-  wch *d = (wch *)malloc((n + 1) * sizeof(wch));
-  if (d) {
-    if (n)
-      memcpy(d, s, n * sizeof(wch));
-    d[n] = 0;
-  }
-  return d;
-}
-
 /* Copies text of length len into buf, which holds *size characters plus the terminator, and
    reports the length without the terminator; a NULL buf only asks for the length. */
 static int giveString(const wch *text, wch *buf, size_t *size)
@@ -226,7 +214,7 @@ CVC_API int CVSMetaDataSetAsStringW(void *metaData, int index, const wch *value)
 {
   Field *f;
   int err = value ? place(metaData, index, FT_WSTRING, &f) : CVSERR_ARG;
-  if (!err && !(f->s[0] = wdup(value)))
+  if (!err && !(f->s[0] = cvcWdup(value)))
     err = CVSERR_MEMORY;
   return err;
 }
@@ -235,7 +223,7 @@ CVC_API int CVSMetaDataAddToStringArrayW(void *metaData, int index, const wch *e
 {
   Field *f;
   int err = element ? place(metaData, index, FT_WSTRINGARRAY, &f) : CVSERR_ARG;
-  if (!err && !(f->s[f->n - 1] = wdup(element)))
+  if (!err && !(f->s[f->n - 1] = cvcWdup(element)))
     err = CVSERR_MEMORY;
   return err;
 }
@@ -286,7 +274,7 @@ CVC_API int CVSMetaDataClearField(void *metaData, int index)
   if (!f->defined)
     return 0;
   clearValues(f);
-  if (f->type == FT_WSTRING && (grow(f) || !(f->s[0] = wdup(empty))))
+  if (f->type == FT_WSTRING && (grow(f) || !(f->s[0] = cvcWdup(empty))))
     return CVSERR_MEMORY;
   return 0;
 }
@@ -539,7 +527,7 @@ static CVSMeta *copyMeta(const CVSMeta *m)
     g->defined = f->defined;
     g->type = f->type;
     for (e = 0; e < f->n && !grow(g); e++) {
-      if (f->s) g->s[e] = wdup(f->s[e]);
+      if (f->s) g->s[e] = cvcWdup(f->s[e]);
       if (f->f) g->f[e] = f->f[e];
       if (f->i) g->i[e] = f->i[e];
     }
@@ -1074,7 +1062,7 @@ CVC_API int CVSLoadEnviFileW(const wch *headerName, const wch *binaryName, void 
   offset = metaInt(m, FI_HEADEROFFSET, 0);
   if (!(c = newContinuous(dims, envi((int)metaInt(m, FI_DATATYPE, 0), 0), layout)) || offset < 0)
     err = CVSERR_FORMAT;
-  dataName = binaryName ? wdup(binaryName) : wdup(headerName);
+  dataName = binaryName ? cvcWdup(binaryName) : cvcWdup(headerName);
   n = cvcWlen(dataName);
   if (!binaryName && n > 4 && dataName[n - 4] == '.' && tolower(dataName[n - 3]) == 'h' && tolower(dataName[n - 2]) == 'd' && tolower(dataName[n - 1]) == 'r')
     dataName[n - 4] = 0;

@@ -110,14 +110,6 @@ static void refsRemove(Refs *r, const void *p)
     refsRemoveAt(r, i);
 }
 
-static uint16_t *wdup(const uint16_t *s)
-{
-  size_t n = cvcWlen(s) + 1;
-  uint16_t *d = (uint16_t *)malloc(n * sizeof(uint16_t));
-  memcpy(d, s, n * sizeof(uint16_t));
-  return d;
-}
-
 static int wcmp(const uint16_t *a, const uint16_t *b)
 {
   while (*a && *a == *b)
@@ -196,7 +188,7 @@ static Label *newStringLabel(const uint16_t *s)
 {
   Label *l = (Label *)cvcNew(sizeof(Label), TAG_LABEL, destroyLabel);
   l->kind = KIND_STRING;
-  l->str = wdup(s);
+  l->str = cvcWdup(s);
   return l;
 }
 
@@ -891,7 +883,7 @@ CVC_API int SilChangeStringLabelW(void *h, int labelIndex, const uint16_t *str)
   if (l->kind != KIND_STRING)
     return ERR_TYPE;
   free(l->str);
-  l->str = wdup(str);
+  l->str = cvcWdup(str);
   return 0;
 }
 
@@ -972,7 +964,7 @@ CVC_API int SilSetCommentW(void *h, const uint16_t *comment)
   if (!s || !comment)
     return ERR_PARAM;
   free(s->comment);
-  s->comment = wdup(comment);
+  s->comment = cvcWdup(comment);
   return 0;
 }
 

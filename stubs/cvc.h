@@ -63,6 +63,8 @@ CVC_API int cvcInArea(const TArea *a, double x, double y);
 
 /* UTF-16 text (the wide entry points) to and from new UTF-8 strings; the caller frees them. */
 CVC_API size_t cvcWlen(const uint16_t *s);
+/* A new copy of s; NULL gives an empty string. */
+CVC_API uint16_t *cvcWdup(const uint16_t *s);
 CVC_API char *cvcToUtf8(const uint16_t *s);
 /* n bytes of UTF-8 to a new terminated UTF-16 string. */
 CVC_API uint16_t *cvcFromUtf8(const char *s, size_t n);
