@@ -1305,13 +1305,16 @@ CVC_API int GSGetImage(void *server, void **image)
   return GS_OK;
 }
 
-/* Addresses are IPv4 numbers in host order (a.b.c.d is a << 24 | b << 16 | c << 8 | d). */
+/* Addresses are IPv4 numbers in host order (a.b.c.d is a << 24 | b << 16 | c << 8 | d); 0 (any) is
+   refused, since a device server answers on one interface. */
 CVC_API int GSStartIPv4Ex(void *server, int ipV4, unsigned short port)
 {
   struct sockaddr_in a;
   SERVER(s, server);
   if (s->sock >= 0)
     return fail(GS_ERR_STATE, "The server is already running.");
+  if (!ipV4)
+    return fail(GS_ERR_ARG, "A device server answers on one interface: no address given.");
   s->sock = socket(AF_INET, SOCK_DGRAM, 0);
   if (s->sock < 0)
     return fail(GS_ERR_SOCKET, "socket: %s", strerror(errno));

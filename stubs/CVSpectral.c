@@ -5,6 +5,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <ctype.h>
 #include <math.h>
 #include "cvc.h"
@@ -1055,7 +1056,7 @@ CVC_API int CVSLoadEnviFileW(const wch *headerName, const wch *binaryName, void 
     dims[k] = (int)metaInt(m, FI_SAMPLES + k, 0);
   if (m->field[FI_INTERLEAVE].defined && m->field[FI_INTERLEAVE].n) {
     char *u = cvcToUtf8(m->field[FI_INTERLEAVE].s[0]);
-    for (layout = 2; layout > 0 && u && strcmp(u, interleaveName[layout]); layout--)
+    for (layout = 2; layout > 0 && u && strcasecmp(u, interleaveName[layout]); layout--)
       ;
     free(u);
   }
@@ -1122,10 +1123,18 @@ static double lobe(double l, double mu, double s1, double s2)
   return exp(-0.5 * t * t);
 }
 
-/* A plain approximation of the standard observer curves by sums of Gaussian lobes; every
-   observer uses the same curves. */
-static void observerAt(double l, double xyz[3])
+/* A plain approximation of the standard observer curves: the 2 degree observers (CIE 2006 2 and
+   CIE 1931, 1 and 4) by sums of piecewise Gaussian lobes, the 10 degree observers (CIE 2006 10 and
+   CIE 1964, 2 and 3) by the published single-lobe fit of the CIE 1964 curves (l in 360..830 nm). */
+static void observerAt(int observer, double l, double xyz[3])
 {
+  if (observer == 2 || observer == 3) {
+    double a = log((l + 570.1) / 1014), b = log((1338 - l) / 743.5), c = log((l - 265.8) / 180.4);
+    xyz[0] = 0.398 * exp(-1250 * a * a) + 1.132 * exp(-234 * b * b);
+    xyz[1] = 1.011 * lobe(l, 556.1, 46.14, 46.14);
+    xyz[2] = 2.060 * exp(-32 * c * c);
+    return;
+  }
   xyz[0] = 1.056 * lobe(l, 599.8, 37.9, 31.0) + 0.362 * lobe(l, 442.0, 16.0, 26.7) - 0.065 * lobe(l, 501.1, 20.4, 26.2);
   xyz[1] = 0.821 * lobe(l, 568.8, 46.9, 40.5) + 0.286 * lobe(l, 530.9, 16.3, 31.1);
   xyz[2] = 1.217 * lobe(l, 437.0, 11.8, 36.0) + 0.681 * lobe(l, 459.0, 26.0, 13.8);
@@ -1215,7 +1224,7 @@ CVC_API int CVSCreateInterpolator(void *cubeIn, int observer, int illuminant, in
       i++;
     tt = n > 1 ? (l - wl[i]) / (wl[i + 1] - wl[i]) : 0;
     s = illuminantAt(illuminant, l);
-    observerAt(l, xyz);
+    observerAt(observer, l, xyz);
     for (a = 0; a < 3; a++) {
       t->w[a][i] += (1 - tt) * s * xyz[a];
       if (n > 1)

@@ -429,6 +429,8 @@ namespace Ixvevio.Tests
                 // Sending needs the manual mode and an acquisition the client started.
                 Assert.Throws<InvalidOperationException>(() => server.SendImage());
                 server.Stop();
+                // A device server answers on one interface, not on any.
+                Assert.Throws<GevServerException>(() => server.Start(IPAddress.Any));
                 server.AcquisitionMode = AcquisitionMode.Manual;
                 server.Start(IPAddress.Loopback);
                 Assert.Throws<InvalidOperationException>(() => server.SendImage());

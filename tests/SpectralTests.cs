@@ -275,6 +275,13 @@ namespace Ixvevio.Tests
             loaded.Dispose();
             bil.Dispose();
 
+            // Keyword values don't depend on case: a BSQ file read as BIL gives other spectra.
+            Assert.True(WriteEnviFileW(cube, hdr, raw) >= 0);
+            File.WriteAllText(hdr, File.ReadAllText(hdr).Replace("interleave = bsq", "interleave = BSQ"));
+            Assert.True(LoadEnviFileW(hdr, null, out SharedComposite upper) >= 0);
+            Assert.Equal(Spectrum(cube, 2, 1), Spectrum(upper, 2, 1));
+            upper.Dispose();
+
             Assert.True(LoadEnviFileW(Path.Combine(dir, "missing.hdr"), null, out Core.COMPOSITE missing) < 0);
             Assert.Null(missing);
             Directory.Delete(dir, true);
@@ -297,6 +304,12 @@ namespace Ixvevio.Tests
 
             Assert.True(ConvertCubeToXYZ(cube, interp, out SharedImg xyz) >= 0);
             Assert.Equal(100, Plane64(xyz.Handle, 1)[0], 9);
+            // A 10 degree observer weighs the same spectrum with other curves.
+            Assert.True(CreateInterpolator(cube, StdObserver.CVSSO_CIE1964_10deg, StdIlluminant.CVSSI_D65, InterpolationMethod.CVSIM_linear, out SharedInterpolator wide) >= 0);
+            Assert.True(ConvertCubeToXYZ(cube, wide, out SharedImg xyz10) >= 0);
+            Assert.True(Math.Abs(Plane64(xyz10.Handle, 0)[1] - Plane64(xyz.Handle, 0)[1]) > 0.5);
+            xyz10.Dispose();
+            wide.Dispose();
             Assert.True(ConvertCubeToLab(cube, interp, out Image.IMG lab) >= 0);
             Assert.True(ConvertXYZToLab(xyz, interp, out SharedImg lab2) >= 0);
             for (int p = 0; p < 3; p++)
