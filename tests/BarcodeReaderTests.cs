@@ -70,6 +70,7 @@ namespace Ixvevio.Tests
         public void SettingsWrittenThroughConfigurationObjectsComeBackFromTheRuntime()
         {
             string file = Path.Combine(Path.GetTempPath(), "bc002_" + Guid.NewGuid().ToString("N") + ".cfg");
+            Pdf417Levels levels;
             using (var config = new ReaderConfig(ReaderInitialization.ReadNone))
             {
                 var code128 = new Code128();
@@ -79,6 +80,13 @@ namespace Ixvevio.Tests
                 code128.Inverse = true;
                 config.Add(code128);
                 config[Symbology.DataMatrix] = new DataMatrix { DottedContrast = 40 };
+                // Removed and added again, a symbology reads with the levels it had.
+                var pdf = new Pdf417();
+                levels = pdf.Levels;
+                config.Add(pdf);
+                config.Remove(Symbology.Pdf417);
+                Assert.Equal(levels, pdf.Levels);
+                config.Add(pdf);
                 config.TimeLimit = TimeSpan.FromMilliseconds(1500);
                 config.CheckCodePosition = false;
                 config.ReadoutStripeDistance = 7;
@@ -87,7 +95,8 @@ namespace Ixvevio.Tests
             }
             using (var loaded = new ReaderConfig(file))
             {
-                Assert.Equal(new[] { Symbology.Code128, Symbology.DataMatrix }, loaded.Keys);
+                Assert.Equal(new[] { Symbology.Code128, Symbology.Pdf417, Symbology.DataMatrix }, loaded.Keys);
+                Assert.Equal(levels, loaded.Configuration<Pdf417>().Levels);
                 Code128 code128 = loaded.Configuration<Code128>();
                 Assert.Equal((3, 20, true), (code128.MinDigits, code128.MaxDigits, code128.Inverse));
                 Assert.Equal(40, loaded.Configuration<DataMatrix>().DottedContrast);
@@ -100,7 +109,7 @@ namespace Ixvevio.Tests
                 loaded.Save(file);
             }
             using (var loaded = new ReaderConfig(file))
-                Assert.Equal(new[] { Symbology.Code128 }, loaded.Keys);
+                Assert.Equal(new[] { Symbology.Code128, Symbology.Pdf417 }, loaded.Keys);
             File.Delete(file);
         }
 

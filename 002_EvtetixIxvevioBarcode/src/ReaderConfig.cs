@@ -560,8 +560,9 @@ namespace Evtetix.Ixvevio.Barcode
                 throw new InvalidOperationException( string.Format( Properties.Messages.KeyAlreadyExists, sym.ToString() ) );
 
             // The new configuration comes from the mapped type's public parameterless constructor,
-            // so it carries that type's default settings.
-            object config = ConfigurationMapping[sym].GetConstructor( Type.EmptyTypes ).Invoke( null );
+            // so it carries that type's default settings. Symbology.None has no type and is
+            // ignored, as in Add(sym, config).
+            object config = ConfigurationMapping[sym]?.GetConstructor( Type.EmptyTypes ).Invoke( null );
             Add( sym, config as Configuration.Base );
         }
 

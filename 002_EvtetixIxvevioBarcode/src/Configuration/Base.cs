@@ -45,8 +45,9 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
                     OnReadFromNativeConfig(handle);       //well... that failed.. back to what previously was the config
                 }
                 // The flag is cleared on success and on a failed write alike, because in both
-                // cases the fields now match the handle.
-                IsDirty = false;
+                // cases the fields now match the handle. An inactive write leaves it set, so the
+                // next active write enables the configuration again.
+                IsDirty = !active;
             }
         }
 

@@ -457,14 +457,12 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         }
         internal override bool OnWriteToNativeConfig(SafeBarcodeReaderConfigHandle handle, bool active)
         {
-            // Deactivation is expressed by zeroing _levels. This overwrites the stored level, so
-            // Levels reads 0 afterwards and the earlier level is lost.
-            if (active == false) { this._levels = 0; }
-
+            // Deactivation is expressed by sending a level of zero; _levels keeps the stored
+            // level for a later active write.
             // The argument order mirrors GetDataMatrixEx exactly. Shifting any of the 22 arguments
             // would misassign them with no compile error where the types match.
             var r = BarcodeLib.SetDataMatrixEx(handle.NativeHandle,
-                this._levels, this._formats, this._minSize, this._maxSize, this.AllowRectangular,
+                active ? this._levels : (ushort) 0, this._formats, this._minSize, this._maxSize, this.AllowRectangular,
                 this.Mirrored, this.Inverse, this.AllowDistorted, this._subType,
                 this._bar1, this._bar2, this._bar3, this._bar4,
                 this._bar5, this._bar6, this._bar7, this._bar8,

@@ -71,10 +71,9 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             {
                 if (value == this._maxDigits) { return; }
 
-                // The upper bound here is 18, although the message shows 19. A value of 19 is
-                // rejected, and the lower bound follows the current MinDigits.
+                // The upper bound is 18, and the lower bound follows the current MinDigits.
                 if ((value < this._minDigits) || (value > 18)) {
-                    throw new ArgumentOutOfRangeException("MaxDigits", String.Format(Messages.ValueOutOfRange, this._minDigits, "MaxDigits", 19));
+                    throw new ArgumentOutOfRangeException("MaxDigits", String.Format(Messages.ValueOutOfRange, this._minDigits, "MaxDigits", 18));
                 }
 
                 this._maxDigits = (short) value;

@@ -167,12 +167,10 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         }
         internal override bool OnWriteToNativeConfig(SafeBarcodeReaderConfigHandle handle, bool active)
         {
-            // Deactivation zeroes _levels in place, so the previous level is lost after an
-            // inactive write.
-            if (active == false) { this._levels = 0; }
-
+            // Deactivation sends a level of zero; _levels keeps the user's level for a later
+            // active write.
             // The argument order must match GetPDF417. A nonzero result means failure.
-            var r = BarcodeLib.SetPDF417(handle.NativeHandle, this._levels, this._minRows, this._maxRows,
+            var r = BarcodeLib.SetPDF417(handle.NativeHandle, active ? this._levels : (ushort) 0, this._minRows, this._maxRows,
                 this._minColumns, this._maxColumns, this.Mirrored, this.Inverse);
             return (r == 0);
         }
