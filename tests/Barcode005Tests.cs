@@ -228,6 +228,11 @@ namespace Ixvevio.Tests
                 Barcode.DecodeBarcode(new Image.IMG(empty), 0, new Barcode.Rect(10, 0, 5, 31), Barcode.Direction.OMNI, config, out code, 100, out _));
             Assert.Equal((Barcode.DecodeCode)Barcode.ErrorCode.InvalidPlane,
                 Barcode.DecodeBarcode(new Image.IMG(empty), 1, rc, Barcode.Direction.OMNI, config, out code, 100, out _));
+#pragma warning disable 618
+            Assert.Equal((Barcode.DecodeCode)Barcode.ErrorCode.InvalidPlane,
+                Barcode.DecodeBarcode(new Image.IMG(empty), 1, ref rc, Barcode.Direction.OMNI, config, out code, 100, ref info));
+#pragma warning restore 618
+            Assert.Equal(string.Empty, code);
             IntPtr wide = Host.CreateImage(8, 8, 1, Host.DT16U);
             Assert.Equal((Barcode.DecodeCode)Barcode.ErrorCode.Not8bit,
                 Barcode.DecodeBarcode(new Image.IMG(wide), 0, rc, Barcode.Direction.OMNI, config, out code, 100, out _));

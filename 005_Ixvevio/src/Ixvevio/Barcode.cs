@@ -1252,9 +1252,9 @@ namespace Ixvevio
                 (Int32) direction, config, strBuilder, maxNumCodechar,
                 ref info, (Int16)Marshal.SizeOf(info));
             // In this overload, the native return value is used directly as the character count. A
-            // return of 0 gives an empty string, and a value larger than the builder's length
-            // throws ArgumentOutOfRangeException.
-            code = strBuilder.ToString(0, ret);
+            // return of 0 or a negative error code gives an empty string, and a value larger than
+            // the builder's length throws ArgumentOutOfRangeException.
+            code = ret > 0 ? strBuilder.ToString(0, ret) : string.Empty;
 
             return ((DecodeCode)ret);
         }
