@@ -29,7 +29,7 @@ namespace Ixvevio
         {
             if (!Disposed)
             {
-                EdgeLib.ReleaseProjection(handle_);
+                ReleaseObject();
                 // Zeroing the field keeps ReleaseObject from releasing this handle again.
                 handle_ = IntPtr.Zero;
             }

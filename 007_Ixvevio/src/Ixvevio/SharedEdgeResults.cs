@@ -29,7 +29,7 @@ namespace Ixvevio
         {
             if (!Disposed)
             {
-                EdgeLib.ReleaseEdgeResults(handle_);
+                ReleaseObject();
                 // Clearing the handle makes a later ReleaseObject skip it.
                 handle_ = IntPtr.Zero;
             }
