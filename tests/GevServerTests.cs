@@ -71,7 +71,8 @@ namespace Ixvevio.Tests
                 server.Start(new IPEndPoint(IPAddress.Loopback, 0));
                 IPEndPoint local = server.LocalEndpoint;
                 Assert.Equal(IPAddress.Loopback, local.Address);
-                Assert.NotEqual(0, local.Port);
+                // No port given: the one registered for the control channel.
+                Assert.Equal(Server.GVCPPORT, local.Port);
                 // The port is really taken.
                 Assert.Throws<SocketException>(() => new UdpClient(local).Dispose());
 
@@ -203,6 +204,9 @@ namespace Ixvevio.Tests
                 enable.FromString("true");
                 Assert.True(enable.Value);
                 Assert.Equal(1, enable.ValueConfig.Second);
+                // A literal that is neither the on nor the off value reads back as it was stored.
+                enable.ValueConfig = 5;
+                Assert.Equal(5, enable.ValueConfig.Second);
                 enable.Value = false;
                 Assert.Equal("False", enable.ToString());
 

@@ -150,9 +150,11 @@ namespace Ixvevio.GevServer
 				if (Disposed) throw new ObjectDisposedException("Node");
 				IInteger node = _GetInfoAsNode<IInteger>(NodeInfo.Value);
 				if (node != null) return new Choice<IInteger, Int64>(node);
-				// With no linked node, the literal is derived from the current state: for example
-				// Value true with OnValue 1 gives 1.
-				return Value ? OnValue : OffValue;
+				// With no linked node, the stored literal is returned.
+				Int64 value;
+				int res = _GSNGetInfoAsInteger(Handle, NodeInfo.Value, out value);
+				if (res < 0) throw GevServerException.FromLastError(res);
+				return value;
 			}
 			set
 			{

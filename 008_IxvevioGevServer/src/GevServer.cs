@@ -580,12 +580,10 @@ namespace Ixvevio.GevServer
                 throw new ArgumentException ("IP address must be an IPv4 address", "localEndpoint");
 
             // IPEndPoint already limits Port to 0..65535, so the cast to UInt16 cannot lose bits.
-            int hr = _GSStartIPv4 (this.Handle, IPAddress.HostToNetworkOrder ((Int32)localEndpoint.Address.Address), (UInt16)localEndpoint.Port);
+            // the GenICam bootstrap document has a fixed port of 3956, use IANA registered port for GEVCP if endpoint is specifing any port
+            int hr = _GSStartIPv4 (this.Handle, IPAddress.HostToNetworkOrder ((Int32)localEndpoint.Address.Address), (UInt16)(localEndpoint.Port == 0 ? GVCPPORT : localEndpoint.Port));
             if (hr < 0)
                 throw GevServerException.FromLastError (hr);
-            if (this.LocalEndpoint.Port == 0)
-                // the GenICam bootstrap document has a fixed port of 3956, use IANA registered port for GEVCP if endpoint is specifing any port
-                this.LocalEndpoint.Port = GVCPPORT;
         }
 
         public void Stop ()

@@ -45,10 +45,10 @@ namespace Ixvevio.GevServer
             // terminator.
             IntPtr length = IntPtr.Zero;
             GevServer._GSGetLastErrorString(IntPtr.Zero, ref length);
-            // A length of 0 or 1 means no message text, so an exception without message or code is
+            // A length of 0 or 1 means no message text, so an exception with the code alone is
             // returned.
             if (length.ToInt32() <= 1)
-                return new GevServerException();
+                return new GevServerException(null, code);
 
             // Second call fills a buffer sized from the first call; the length is passed again by
             // reference.

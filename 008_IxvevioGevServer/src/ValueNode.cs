@@ -142,9 +142,10 @@ namespace Ixvevio.GevServer
 
 		protected virtual void OnRead(EventArgs e)
 		{
-			// The field is read twice, so a concurrent remove between the check and the call can
-			// leave it null.
-			if (_Read != null) _Read(this, e);
+			// The field is read once, so a concurrent remove cannot leave it null between the
+			// check and the call.
+			EventHandler handler = _Read;
+			if (handler != null) handler(this, e);
 		}
 
 		/// <summary>
@@ -183,7 +184,8 @@ namespace Ixvevio.GevServer
 
 		protected virtual void OnWritten(EventArgs e)
 		{
-			if (_Written != null) _Written(this, e);
+			EventHandler handler = _Written;
+			if (handler != null) handler(this, e);
 		}
 
 		#endregion
