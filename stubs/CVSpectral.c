@@ -191,7 +191,7 @@ CVC_API int CVSMetaDataGetFieldnameAsStringW(void *metaData, int index, wch *buf
   return giveString(name, buf, size);
 }
 
-CVC_API int CVSMetaDataIsFieldDefined(void *metaData, int index, int *isDefined)
+CVC_API int CVSMetaDataIsFieldDefined(void *metaData, int index, signed char *isDefined)
 {
   Field *f = fieldOf(metaData, index);
   if (!f || !isDefined)

@@ -112,7 +112,7 @@ namespace Evtetix.Ixvevio
         /// <param name="fieldIndex">The index of the field.</param>
         /// <param name="isDefined">A pointer to a bool that receives the value defined state.</param>
         [DllImport(CVSPECTRALLIB, EntryPoint = "CVSMetaDataIsFieldDefined")]
-        public static extern int MetaDataIsFieldDefined(IntPtr metaData, int fieldIndex, out bool isDefined);
+        public static extern int MetaDataIsFieldDefined(IntPtr metaData, int fieldIndex, [MarshalAs(UnmanagedType.I1)] out bool isDefined);
 
         // CVSRETURN CVSAPI CVSMetaDataGetFieldType( CVSMETADATA* MetaData, size_t FieldIndex, /* CVSMETADATATYPE */int * Type);
 
