@@ -358,17 +358,13 @@ namespace Ixvevio
             }
             return tmpReturn;
         }
-        /// <summary>
-        /// Coordinates go through ToInt32 before widening to PointL, so this overload can throw on
-        /// values above the 32-bit range, unlike the min-max and max variants.
-        /// </summary>
         public static int GetFeretDiamMinBBox(Blob.BLOB blobHandle, int blobNum, out PointL[] bboxCoords) {
             IntPtr[] tmpX = new IntPtr[4];
             IntPtr[] tmpY = new IntPtr[4];
             int tmpReturn = Evtetix.Ixvevio.BlobLib.GetFeretDiamMinBBox(blobHandle, blobNum, tmpX, tmpY, 4);
             bboxCoords = new PointL[4];
             for (int i = 0; i < 4; i++) {
-                bboxCoords[i] = new PointL(tmpX[i].ToInt32(), tmpY[i].ToInt32());
+                bboxCoords[i] = new PointL(tmpX[i].ToInt64(), tmpY[i].ToInt64());
             }
             return tmpReturn;
         }
