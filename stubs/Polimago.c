@@ -306,9 +306,9 @@ static void *readClf(FILE *f)
   return c;
 }
 
-CVC_API int PMOpenClf(const char *file, void **clf)
+CVC_API int PMOpenClfW(const uint16_t *file, void **clf)
 {
-  *clf = file ? readClf(fopen(file, "r")) : NULL;
+  *clf = readClf(openW(file, "r"));
   return *clf != NULL;
 }
 

@@ -125,10 +125,9 @@ namespace Ixvevio
                                                   {
                                                       var label = db.GetExampleClassLabel(i, j);
 
-                                                      // A null or empty label leaves both the buffer and
-                                                      // len untouched, so the native side sees whatever it
-                                                      // put there before the call.
-                                                      if (string.IsNullOrEmpty(label)) return;
+                                                      // A null or empty label is copied as the empty
+                                                      // string, the terminator alone.
+                                                      if (string.IsNullOrEmpty(label)) label = string.Empty;
 
                                                       var bytes = Encoding.Unicode.GetBytes(label + '\0');
 

@@ -43,12 +43,7 @@ namespace Evtetix.Ixvevio {
 	  
 	  [System.Runtime.InteropServices.DllImport("Polimago",  EntryPoint="PMSaveClfW",  CharSet=System.Runtime.InteropServices.CharSet.Unicode)]
 		public extern static bool PMSaveClf(string FileName , System.IntPtr tclf);
-    /// <summary>
-    /// Unlike the other open and save calls, this one binds the ANSI entry point. The path is
-    /// converted to the system ANSI code page, so characters outside that page do not reach the
-    /// native side unchanged.
-    /// </summary>
-    [System.Runtime.InteropServices.DllImport ("Polimago", EntryPoint = "PMOpenClf", CharSet = System.Runtime.InteropServices.CharSet.Ansi)]
+    [System.Runtime.InteropServices.DllImport ("Polimago", EntryPoint = "PMOpenClfW", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
 		public extern static bool PMOpenClf(string FileName, out System.IntPtr tclf);
     
 		[System.Runtime.InteropServices.DllImport ("Polimago", EntryPoint="PMGetGranularity")]
