@@ -19,7 +19,7 @@ namespace Ixvevio.Tests
             Assert.Equal(1, Host.RefCount(img));
             Assert.True(shared.Disposed);
 
-            // One of 001's wrappers over the same object, with the reference taken by default.
+            // One of the Ixvevio folder's wrappers over the same object, with the reference taken by default.
             var angle = new SharedAngle(img);
             Assert.Equal(2, Host.RefCount(img));
             angle.Dispose();
