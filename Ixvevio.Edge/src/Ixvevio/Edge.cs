@@ -162,10 +162,10 @@ namespace Ixvevio
     /// <param name="positiveEdge"> scan for positive edge </param>
     /// <param name="result"> Result as list of edges </param>
     /// <returns> true, if result is valid </returns>
-    static public bool CFindFirstEdge(Image.IMG Image, int index, int density, Image.TArea area, double threshold,
+    static public bool CFindFirstEdge(Image.IMG image, int index, int density, Image.TArea area, double threshold,
                                       bool positiveEdge, out TEdgeResult result)
     {
-      return EdgeLib.CFindFirstEdge(Image, index, density, area, threshold, positiveEdge, out result);
+      return EdgeLib.CFindFirstEdge(image, index, density, area, threshold, positiveEdge, out result);
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ namespace Evtetix.Ixvevio
         public static extern bool TFindAllEdges(IntPtr image, int index, int density, global::Ixvevio.Image.TArea area, double threshold, bool positiveEdge, IntPtr maxEdges, IntPtr results, out IntPtr edgeCount);
 
         [DllImport(EDGELIB, EntryPoint = "CFindFirstEdge", CallingConvention = CallingConvention.StdCall)]
-        public static extern bool CFindFirstEdge(IntPtr Image, int index, int density, global::Ixvevio.Image.TArea area,
+        public static extern bool CFindFirstEdge(IntPtr image, int index, int density, global::Ixvevio.Image.TArea area,
                        double threshold, bool positiveEdge, out global::Ixvevio.Edge.TEdgeResult result);
 
         [DllImport(EDGELIB, EntryPoint = "CFindEdgePair", CallingConvention = CallingConvention.StdCall)]
