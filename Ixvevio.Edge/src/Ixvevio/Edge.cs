@@ -584,12 +584,12 @@ namespace Ixvevio
     /// </summary>
     static public bool CopyLongBuffer(PROJECTIONEX projection, out TLongProjection[] buffer)
     {
-      IntPtr Length;
+      IntPtr length;
       bool ret;
 
-      EdgeLib.GetLength(projection, out Length);
+      EdgeLib.GetLength(projection, out length);
       // The length arrives as an IntPtr and is narrowed to int.
-      buffer = new TLongProjection[(int)Length];
+      buffer = new TLongProjection[(int)length];
 
       unsafe
       {
@@ -606,11 +606,11 @@ namespace Ixvevio
     /// </summary>
     static public bool CopyDoubleBuffer(PROJECTIONEX projection, out TDoubleProjection[] buffer)
     {
-      IntPtr Length;
+      IntPtr length;
       bool ret;
 
-      EdgeLib.GetLength(projection, out Length);
-      buffer = new TDoubleProjection[(int)Length];
+      EdgeLib.GetLength(projection, out length);
+      buffer = new TDoubleProjection[(int)length];
 
       unsafe
       {
