@@ -38,7 +38,7 @@ namespace Ixvevio
         public static implicit operator Edge.PROJECTIONEX(SharedEdgeProjection obj)
         {
             // A null wrapper yields a zero projection handle rather than an exception.
-            return (Edge.PROJECTIONEX)(obj != null ? obj.Handle : IntPtr.Zero);
+            return obj != null ? obj.Handle : IntPtr.Zero;
         }
     }
 

@@ -38,7 +38,7 @@ namespace Ixvevio
         public static implicit operator Edge.EDGERESULTS(SharedEdgeResults obj)
         {
             // A null wrapper converts to a zero handle instead of throwing.
-            return (Edge.EDGERESULTS)(obj != null ? obj.Handle : IntPtr.Zero);
+            return obj != null ? obj.Handle : IntPtr.Zero;
         }
     }
 
