@@ -72,9 +72,9 @@ namespace Ixvevio
 
 			// The composites are passed as raw handles, so they must stay alive until the native
 			// call returns.
-			int ret = iCVMatch3D.CVMatch3DLib.MatchDownsampledPointClouds((IntPtr)(Image.OBJ)pointCloudModel,
+			int ret = iCVMatch3D.CVMatch3DLib.MatchDownsampledPointClouds((IntPtr)pointCloudModel,
 				maxModelPoints,
-				(IntPtr)(Image.OBJ)pointCloudScene,
+				(IntPtr)pointCloudScene,
 				maxScenePoints,
 				ref parameters,
 				out finalRmsDistance,
@@ -120,8 +120,8 @@ namespace Ixvevio
 			Core.COMPOSITE pointCloudScene, // COMPOSITE
 			out double rmsDistance)
 		{
-			return iCVMatch3D.CVMatch3DLib.RmsDistanceOfPointClouds((IntPtr)(Image.OBJ)pointCloudModel,
-				(IntPtr)(Image.OBJ)pointCloudScene,
+			return iCVMatch3D.CVMatch3DLib.RmsDistanceOfPointClouds((IntPtr)pointCloudModel,
+				(IntPtr)pointCloudScene,
 				out rmsDistance);
 		}
         #endregion
