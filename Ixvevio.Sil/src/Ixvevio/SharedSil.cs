@@ -334,8 +334,8 @@ public class SharedSil : SharedObj
     /// <returns>0 if OK, otherwise an error code.</returns>
     public int AddNamedImageItem(string szName, Image.IMG srcImage, int nPosX, int nPosY)
     {
-        // The image is converted to its raw handle through the Image.OBJ cast.
-        return SilLib.SilAddNamedImageItem(Handle, szName, (nint)(Image.OBJ)srcImage, nPosX, nPosY);
+        // The image is converted to its raw handle through its IntPtr conversion.
+        return SilLib.SilAddNamedImageItem(Handle, szName, (nint)srcImage, nPosX, nPosY);
     }
 
     /// <summary>
@@ -350,7 +350,7 @@ public class SharedSil : SharedObj
     /// <returns>0 if OK, otherwise an error code.</returns>
     public int AddNamedImageItemEx(string szName, Image.IMG srcImage, int nPosX, int nPosY)
     {
-        return SilLib.SilAddNamedImageItemEx(Handle, szName, (nint)(Image.OBJ)srcImage, nPosX, nPosY);
+        return SilLib.SilAddNamedImageItemEx(Handle, szName, (nint)srcImage, nPosX, nPosY);
     }
 
     /// <summary>
@@ -400,7 +400,7 @@ public class SharedSil : SharedObj
         {
             // Label length and pointer are passed as a pair, followed by the image handle and ROI
             // origin.
-            return SilLib.SilAddRegressionImageItem(Handle, (nint)f, (nuint)pLabel.Length, (nint)(Image.OBJ)srcImage, nPosX, nPosY);
+            return SilLib.SilAddRegressionImageItem(Handle, (nint)f, (nuint)pLabel.Length, (nint)srcImage, nPosX, nPosY);
         }
     }
 
@@ -424,7 +424,7 @@ public class SharedSil : SharedObj
 
         fixed (float* f = &pLabel[0])
         {
-            return SilLib.SilAddRegressionImageItemEx(Handle, (nint)f, (nuint)pLabel.Length, (nint)(Image.OBJ)srcImage, nPosX, nPosY);
+            return SilLib.SilAddRegressionImageItemEx(Handle, (nint)f, (nuint)pLabel.Length, (nint)srcImage, nPosX, nPosY);
         }
     }
 

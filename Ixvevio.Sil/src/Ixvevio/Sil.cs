@@ -222,8 +222,8 @@ namespace Ixvevio
         public static SharedSilData CreateImageData(Image.IMG SourceImage, int nPosX, int nPosY, int nWidth, int nHeight)
         {
             // A null image returns null before its handle is passed to the native side.
-            if ((Image.OBJ)SourceImage == null) return null;
-            nint h = SilLib.SilCreateImageData((nint)(Image.OBJ)SourceImage, nPosX, nPosY, nWidth, nHeight);
+            if (SourceImage == null) return null;
+            nint h = SilLib.SilCreateImageData((nint)SourceImage, nPosX, nPosY, nWidth, nHeight);
             if (h == IntPtr.Zero) return null;
             return new SharedSilData(h);
         }
