@@ -68,7 +68,7 @@ namespace Ixvevio
 			)
 		{
 			// Receives the native layout before it is converted into the managed 3x3 form.
-			Core3D.Transformation tmp;
+			Core3D.Transformation nativeTransformation;
 
 			// The composites are passed as raw handles, so they must stay alive until the native
 			// call returns.
@@ -79,12 +79,12 @@ namespace Ixvevio
 				ref parameters,
 				out finalRmsDistance,
 				out numIterationsNeeded,
-				out tmp);
+				out nativeTransformation);
 
 			// A new managed transformation is built so the caller always receives a
 			// two-dimensional 3x3 matrix rather than the flat layout the interop struct uses.
 			transformation = new Core3D.Transformation();
-			transformation.Translation = tmp.Translation;
+			transformation.Translation = nativeTransformation.Translation;
 			transformation.Matrix = new double[3, 3];
 
 			// The rotation is copied only on success; on failure the caller gets the native
@@ -94,13 +94,13 @@ namespace Ixvevio
 			{
 				// The native call fills the flat 3x3 rotation row by row, so element (r, c) sits
 				// at index r * 3 + c; for example row 1, column 2 is index 5.
-				double[] arr = (double[])(object)tmp.Matrix;
+				double[] flatMatrix = (double[])(object)nativeTransformation.Matrix;
 
 				for (int r = 0; r < 3; ++r)
 				{
 					for (int c = 0; c < 3; ++c)
 					{
-						transformation.Matrix[r, c] = arr[r * 3 + c];
+						transformation.Matrix[r, c] = flatMatrix[r * 3 + c];
 					}
 				}
 			}
