@@ -294,10 +294,10 @@ namespace Ixvevio
             nint h;
             // The out parameter is cleared only after the native call and set only if a handle
             // came back. The native return code is passed through unchanged.
-            int x = SilLib.SilImportFromManto(szSil, out h);
+            int r = SilLib.SilImportFromManto(szSil, out h);
             sil = null;
             if (h != IntPtr.Zero) sil = SharedSil.FromHandle(h);
-            return x;
+            return r;
         }
     }
 
