@@ -222,8 +222,8 @@ namespace Ixvevio
         public static SharedSilData CreateImageData(Image.IMG SourceImage, int nPosX, int nPosY, int nWidth, int nHeight)
         {
             // A null image returns null before its handle is passed to the native side.
-            if ((Image.OBJ)SourceImage == null) return null;
-            nint h = SilLib.SilCreateImageData((nint)(Image.OBJ)SourceImage, nPosX, nPosY, nWidth, nHeight);
+            if (SourceImage == null) return null;
+            nint h = SilLib.SilCreateImageData((nint)SourceImage, nPosX, nPosY, nWidth, nHeight);
             if (h == IntPtr.Zero) return null;
             return new SharedSilData(h);
         }
@@ -294,10 +294,10 @@ namespace Ixvevio
             nint h;
             // The out parameter is cleared only after the native call and set only if a handle
             // came back. The native return code is passed through unchanged.
-            int x = SilLib.SilImportFromManto(szSil, out h);
+            int r = SilLib.SilImportFromManto(szSil, out h);
             sil = null;
             if (h != IntPtr.Zero) sil = SharedSil.FromHandle(h);
-            return x;
+            return r;
         }
     }
 
