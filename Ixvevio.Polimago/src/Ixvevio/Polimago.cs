@@ -105,8 +105,7 @@ namespace Ixvevio
                                           // The image returned by the data source is handed to
                                           // native code as a raw pointer. The source must keep
                                           // that image alive until training has finished with it.
-                                          return ((Image.OBJ)
-                                                  db.GetImageFromImageIndex(i)).ToIntPtr();
+                                          return db.GetImageFromImageIndex(i).ToIntPtr();
                                       };
                 gldnumexamplesinimage_
                     = gldnumexamplesinimage ?? delegate(IntPtr x, int i)
@@ -264,8 +263,7 @@ namespace Ixvevio
                 GetImage
                     = gldimage ?? delegate(IntPtr x, int i)
                                       {
-                                          return ((Image.OBJ)
-                                                  db.GetImageFromImageIndex(i)).ToIntPtr();
+                                          return db.GetImageFromImageIndex(i).ToIntPtr();
                                       };
                 GetExamplesInImage
                     = gldnumexamplesinimage ?? delegate(IntPtr x, int i)

@@ -19,7 +19,7 @@ namespace Evtetix.Ixvevio {
 			// The pointer advances only on a nonzero byte, so nothing after the first zero is
 			// appended; at most 16 characters.
 			for (int i = 0 ; i < PreprocessingMaxLength + 1 ; i++)
-				if (*pC != (sbyte)0)
+				if (*pC != 0)
 					sb.Append((char)*pC++);
 
 			return sb.ToString();
