@@ -84,7 +84,7 @@ namespace Ixvevio
             // The native call writes the label into this buffer, so its capacity of 1024
             // characters is all the room the label gets. The text returned is whatever the native
             // side wrote.
-            System.Text.StringBuilder sb = new System.Text.StringBuilder(1024);
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(Polimago.MAXLABELLENGTH);
             // No check is made on classIndex here. Keep it below NumClasses.
             PolimagoLib.PMGetTestResultClassLabel(Handle, classIndex, sb);
             return sb.ToString();

@@ -23,13 +23,13 @@ namespace Ixvevio {
 		public unsafe bool Classify(Image.IMG img, int x, int y, out string classLabel, out double confidence, out double[] confidences) {
 			// 1024-character label buffer; the same capacity is passed to the native call and must
 			// stay in step with it.
-			StringBuilder sb = new StringBuilder(1024);
+			StringBuilder sb = new StringBuilder(Polimago.MAXLABELLENGTH);
 			// At least one element, so &doubleArray[0] stays valid for fixed even when NumClasses
 			// is 0 or negative.
 			double[] doubleArray = new double[(this.NumClasses > 0) ? this.NumClasses : 1];
 
 			fixed (double* pTransformation = &doubleArray[0]) {
-				bool b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)1024, out confidence, (IntPtr)pTransformation);
+				bool b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)Polimago.MAXLABELLENGTH, out confidence, (IntPtr)pTransformation);
 				// Outputs are filled only on success; on failure the label and confidences are
 				// null.
 				if (b) {
@@ -45,9 +45,9 @@ namespace Ixvevio {
 		}
 
 		public bool Classify(Image.IMG img, int x, int y, out string classLabel, out double confidence) {
-			StringBuilder sb = new StringBuilder(1024);
+			StringBuilder sb = new StringBuilder(Polimago.MAXLABELLENGTH);
 			// No confidence array is passed, so callers get only the label and its confidence.
-			Boolean b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)1024, out confidence, IntPtr.Zero);
+			Boolean b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)Polimago.MAXLABELLENGTH, out confidence, IntPtr.Zero);
 
 			if (b) classLabel = sb.ToString(); else classLabel = null;
 			return b;
@@ -70,7 +70,7 @@ namespace Ixvevio {
 		}
 
 		public String GetClassLabel(int classIndex) {
-			StringBuilder sb = new StringBuilder(1024);
+			StringBuilder sb = new StringBuilder(Polimago.MAXLABELLENGTH);
 			Evtetix.Ixvevio.PolimagoLib.PMGetClfClassLabel(this.Handle, classIndex, sb);
 			return sb.ToString();
 		}
