@@ -9,9 +9,9 @@ namespace Ixvevio {
 
 		internal SharedPolimagoClf(IntPtr handle, bool share)
 			: base(handle, share) {
-			Evtetix.Ixvevio.TTrainParamsInternal me;
-			Evtetix.Ixvevio.PolimagoLib.PMGetClfTrainParams(handle, out me);
-			this._trainParams = new Polimago.TTrainParams(me);
+			Evtetix.Ixvevio.TTrainParamsInternal trainParamsInternal;
+			Evtetix.Ixvevio.PolimagoLib.PMGetClfTrainParams(handle, out trainParamsInternal);
+			this._trainParams = new Polimago.TTrainParams(trainParamsInternal);
 		}
 
 		/// <summary>
@@ -24,17 +24,17 @@ namespace Ixvevio {
 			// 1024-character label buffer; the same capacity is passed to the native call and must
 			// stay in step with it.
 			StringBuilder sb = new StringBuilder(Polimago.MAXLABELLENGTH);
-			// At least one element, so &doubleArray[0] stays valid for fixed even when NumClasses
+			// At least one element, so &confidenceArray[0] stays valid for fixed even when NumClasses
 			// is 0 or negative.
-			double[] doubleArray = new double[(this.NumClasses > 0) ? this.NumClasses : 1];
+			double[] confidenceArray = new double[(this.NumClasses > 0) ? this.NumClasses : 1];
 
-			fixed (double* pTransformation = &doubleArray[0]) {
-				bool b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)Polimago.MAXLABELLENGTH, out confidence, (IntPtr)pTransformation);
+			fixed (double* pConfidences = &confidenceArray[0]) {
+				bool b = Evtetix.Ixvevio.PolimagoLib.PMClassify(this.Handle, (IntPtr)img, x, y, sb, (UIntPtr)Polimago.MAXLABELLENGTH, out confidence, (IntPtr)pConfidences);
 				// Outputs are filled only on success; on failure the label and confidences are
 				// null.
 				if (b) {
 					classLabel = sb.ToString();
-					confidences = doubleArray;
+					confidences = confidenceArray;
 				} else {
 					classLabel = null;
 					confidences = null;

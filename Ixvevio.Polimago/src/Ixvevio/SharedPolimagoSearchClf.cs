@@ -18,9 +18,9 @@ namespace Ixvevio {
 		/// </summary>
 		internal SharedPolimagoSearchClf(IntPtr handle, bool share)
 			: base(handle, share) {
-			Evtetix.Ixvevio.TTrainParamsInternal me;
-			Evtetix.Ixvevio.PolimagoLib.PMGetSearchClfTrainParams(handle, out me, out this._trainSearchParams);
-			this._trainParams = new Polimago.TTrainParams(me);
+			Evtetix.Ixvevio.TTrainParamsInternal trainParamsInternal;
+			Evtetix.Ixvevio.PolimagoLib.PMGetSearchClfTrainParams(handle, out trainParamsInternal, out this._trainSearchParams);
+			this._trainParams = new Polimago.TTrainParams(trainParamsInternal);
 		}
 
 		public int GridSearch(Image.IMG img, Int32 left, Int32 top, Int32 right, Int32 bottom, double step, double threshold, double locality, Int32 maxResults, out Polimago.TSearchResult[] results, out Int32 numCalls) {
