@@ -20,7 +20,7 @@ namespace Ixvevio
             IntPtr pOut;
             // A non-null handle is wrapped even if the call reported failure. Null is returned
             // only when no handle came back.
-            bool success = PolimagoLib.PMOpenTestResult(fileName, out pOut);
+            PolimagoLib.PMOpenTestResult(fileName, out pOut);
             if (pOut != IntPtr.Zero)
                 return new SharedPolimagoTestResult(pOut);
 
