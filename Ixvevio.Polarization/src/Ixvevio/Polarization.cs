@@ -43,10 +43,9 @@ namespace Ixvevio
          out Image.IMG outImage)
       {
          IntPtr hOutImage;
-         // The image is cast to its object form before the pointer conversion, and the resulting
-         // handle is what the native call reads.
+         // The image converts to its handle, which is what the native call reads.
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolConvertPatternImageToPlanes(
-            (IntPtr)(Image.OBJ)rawImage, (int)pattern, (int)resolution, out hOutImage);
+            (IntPtr)rawImage, (int)pattern, (int)resolution, out hOutImage);
          // Only a negative code counts as failure; zero and positive codes both wrap the returned
          // handle in a new image.
          if (err < 0) outImage = null;
@@ -60,7 +59,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolCalculateStokesImage(
-            (IntPtr)(Image.OBJ)polarizationImage, out hOutImage);
+            (IntPtr)polarizationImage, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
@@ -72,7 +71,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolCalculateStokes0(
-            (IntPtr)(Image.OBJ)polarizationImage, out hOutImage);
+            (IntPtr)polarizationImage, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
@@ -84,7 +83,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolCalculateStokes1(
-            (IntPtr)(Image.OBJ)polarizationImage, out hOutImage);
+            (IntPtr)polarizationImage, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
@@ -96,7 +95,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolCalculateStokes2(
-            (IntPtr)(Image.OBJ)polarizationImage, out hOutImage);
+            (IntPtr)polarizationImage, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
@@ -108,7 +107,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolCalculateMinReflectionImage(
-            (IntPtr)(Image.OBJ)polarizationImage, out hOutImage);
+            (IntPtr)polarizationImage, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
@@ -134,7 +133,7 @@ namespace Ixvevio
       {
          IntPtr hOutImage;
          int err = Evtetix.Ixvevio.PolarizationLib.CVPolColorizePolarization(
-            (IntPtr)(Image.OBJ)stokesImage, (int)colorMode, out hOutImage);
+            (IntPtr)stokesImage, (int)colorMode, out hOutImage);
          if (err < 0) outImage = null;
          else outImage = new Image.IMG(hOutImage);
          return err;
