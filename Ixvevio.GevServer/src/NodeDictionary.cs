@@ -73,12 +73,12 @@ namespace Ixvevio.GevServer {
 					//
 					// get the node name and organizational name in list
 					//
-					string name, key;
-					status = NodeListPInvoke._GSNListEx(node, this._list, new IntPtr(idx), out key, out name);
+					string nodeName, key;
+					status = NodeListPInvoke._GSNListEx(node, this._list, new IntPtr(idx), out nodeName, out key);
 					if(status < 0) throw GevServerException.FromLastError(status);
-					// The node itself is looked up by key, but the managed entry is stored under
+					// The node itself is looked up by its name, but the managed entry is stored under
 					// the organizational name.
-					this.Nodes.Add(name,this.Node.Server.Nodes.Get<_NODE>(key));
+					this.Nodes.Add(key,this.Node.Server.Nodes.Get<_NODE>(nodeName));
 				}
 			}
 		}
