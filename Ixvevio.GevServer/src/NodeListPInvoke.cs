@@ -147,28 +147,28 @@ namespace Ixvevio.GevServer
         /// </summary>
         internal static int _GSNListEx(IntPtr node, NodeList cmd, IntPtr index, out string name, out string key)
         {
-            IntPtr length = IntPtr.Zero;
-            IntPtr length2 = IntPtr.Zero;
+            IntPtr nameSize = IntPtr.Zero;
+            IntPtr keySize = IntPtr.Zero;
 
-            int status = _GSNListEx(node, cmd, index, IntPtr.Zero, ref length, IntPtr.Zero, ref length2);
+            int status = _GSNListEx(node, cmd, index, IntPtr.Zero, ref nameSize, IntPtr.Zero, ref keySize);
             // If either length is zero, both outputs are empty, so an entry with a name but an
             // empty key returns no name.
-            if (status < 0 || length.ToInt32() == 0 || length2.ToInt32()==0)
+            if (status < 0 || nameSize.ToInt32() == 0 || keySize.ToInt32()==0)
             {
                 name = String.Empty;
                 key = String.Empty;
                 return status;
             }
 
-            StringBuilder sb = new StringBuilder(length.ToInt32());
-            StringBuilder sb2 = new StringBuilder(length2.ToInt32());
+            StringBuilder nameBuffer = new StringBuilder(nameSize.ToInt32());
+            StringBuilder keyBuffer = new StringBuilder(keySize.ToInt32());
             // Both buffers are filled in a single call. On failure both outputs are set to empty
             // together.
-            status = _GSNListEx(node, cmd, index, sb, ref length, sb2, ref length2);
+            status = _GSNListEx(node, cmd, index, nameBuffer, ref nameSize, keyBuffer, ref keySize);
             if (status >= 0)
             {
-                name = sb.ToString();
-                key = sb2.ToString();
+                name = nameBuffer.ToString();
+                key = keyBuffer.ToString();
             }
             else
             {
