@@ -277,8 +277,7 @@ namespace Ixvevio.GevServer
             get
             {
                 // Checked before each native call so a zero handle is never passed to the library.
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 string name;
                 int result = _GSNGetInfoAsString(Handle, NodeInfo.Name, out name);
                 if (result < 0)
@@ -292,8 +291,7 @@ namespace Ixvevio.GevServer
         {
             get
             {
-                bool disposed = this.Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 long status;
                 int result = _GSNGetInfoAsInteger(Handle, NodeInfo.Namespace, out status);
                 if (result < 0)
@@ -307,8 +305,7 @@ namespace Ixvevio.GevServer
         {
             get
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 string displayName;
                 int result = _GSNGetInfoAsString(Handle, NodeInfo.DisplayName, out displayName);
                 if (result < 0)
@@ -317,8 +314,7 @@ namespace Ixvevio.GevServer
             }
             set
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 int result = _GSNSetInfoAsString(Handle, NodeInfo.DisplayName, value);
                 if (result < 0)
                     throw GevServerException.FromLastError(result);
@@ -330,8 +326,7 @@ namespace Ixvevio.GevServer
         {
             get
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 string tooltip;
                 int result = _GSNGetInfoAsString(Handle, NodeInfo.Tooltip, out tooltip);
                 if (result < 0)
@@ -340,8 +335,7 @@ namespace Ixvevio.GevServer
             }
             set
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 int result = _GSNSetInfoAsString(Handle, NodeInfo.Tooltip, value);
                 if (result < 0)
                     throw GevServerException.FromLastError(result);
@@ -353,8 +347,7 @@ namespace Ixvevio.GevServer
         {
             get
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 string desc;
                 int result = _GSNGetInfoAsString(Handle, NodeInfo.Description, out desc);
                 if (result < 0)
@@ -363,8 +356,7 @@ namespace Ixvevio.GevServer
             }
             set
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 int result = _GSNSetInfoAsString(Handle, NodeInfo.Description, value);
                 if (result < 0)
                     throw GevServerException.FromLastError(result);
@@ -376,8 +368,7 @@ namespace Ixvevio.GevServer
         {
             get
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 long visibility;
                 int result = _GSNGetInfoAsInteger(Handle, NodeInfo.Visibility, out visibility);
                 if (result < 0)
@@ -386,8 +377,7 @@ namespace Ixvevio.GevServer
             }
             set
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 // The enum is cast to int and then widened to the long that the native setter
                 // takes.
                 int result = _GSNSetInfoAsInteger(Handle, NodeInfo.Visibility, (int)value);
@@ -405,8 +395,7 @@ namespace Ixvevio.GevServer
             // throws InvalidCastException instead of guessing a mode.
             get
             {
-                bool disposed = Disposed;
-                if(disposed) throw new ObjectDisposedException("Node");                
+                if(Disposed) throw new ObjectDisposedException("Node");                
                 long accessMode;
                 int result = _GSNGetInfoAsInteger(Handle, NodeInfo.ImposedAccessMode, out accessMode);
                 if (result < 0)
@@ -422,8 +411,7 @@ namespace Ixvevio.GevServer
             }
             set
             {
-                bool disposed = Disposed;
-                if (disposed) throw new ObjectDisposedException("Node");
+                if (Disposed) throw new ObjectDisposedException("Node");
                 // Inverse of the getter's mapping. An AccessMode outside these four throws
                 // ArgumentException before any native call.
                 long accessMode = 0;
