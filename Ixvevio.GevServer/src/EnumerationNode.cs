@@ -285,11 +285,11 @@ namespace Ixvevio.GevServer
 			{
 				if (Disposed)
 					throw new ObjectDisposedException("Node");
-				return this._selecetedNodes;
+				return this._selectedNodes;
 			}
 			private set
 			{
-				this._selecetedNodes = value;
+				this._selectedNodes = value;
 			}
 		}
 
@@ -297,6 +297,6 @@ namespace Ixvevio.GevServer
         /// Backing fields are set only from the constructor through the private setters.
         /// </summary>
         private NodeCollection<IEnumEntryNode> _entries;
-		private NodeCollection<INode> _selecetedNodes;
+		private NodeCollection<INode> _selectedNodes;
     }
 }

@@ -188,8 +188,8 @@ namespace Ixvevio.GevServer
                         throw GevServerException.FromLastError (hr);
                     // The native side writes exactly six bytes, matching the SizeConst on the
                     // import.
-                    Byte[] magAddress = new Byte[6];
-                    hr = _ILMACAddress (hList, pos, magAddress);
+                    Byte[] macAddress = new Byte[6];
+                    hr = _ILMACAddress (hList, pos, macAddress);
                     if (hr < 0)
                         throw GevServerException.FromLastError (hr);
 
@@ -199,7 +199,7 @@ namespace Ixvevio.GevServer
                     // With it, -1 becomes 4294967295.
                     IPAddress addr = new IPAddress ((IPAddress.NetworkToHostOrder (ipAddress) & 0xffffffff));
                     IPAddress mask = new IPAddress ((IPAddress.NetworkToHostOrder (subnetMask) & 0xffffffff));
-                    PhysicalAddress mac = new PhysicalAddress (magAddress);
+                    PhysicalAddress mac = new PhysicalAddress (macAddress);
                     intfs[i] = new LogicalInterface (addr, mask, mac);
                 }
 

@@ -292,11 +292,11 @@ namespace Ixvevio.GevServer
             get
             {
                 if (Disposed) throw new ObjectDisposedException("Node");
-                long status;
-                int result = _GSNGetInfoAsInteger(Handle, NodeInfo.Namespace, out status);
+                long nameSpace;
+                int result = _GSNGetInfoAsInteger(Handle, NodeInfo.Namespace, out nameSpace);
                 if (result < 0)
                     throw GevServerException.FromLastError(result);
-                return (Namespace)status;
+                return (Namespace)nameSpace;
             }
         }
         /// <summary>DisplayName of the node.</summary>
