@@ -423,7 +423,7 @@ namespace Ixvevio.GevServer
                 // port.
                 if (this.LocalEndpoint != null)
                     throw new InvalidOperationException ("GEV Server must not be running to change the image object");
-                int hr = _GSSetImage (this.Handle, ((OBJ)value).ToIntPtr ());
+                int hr = _GSSetImage (this.Handle, value.ToIntPtr ());
                 if (hr < 0)
                     throw GevServerException.FromLastError (hr);
             }
@@ -630,7 +630,7 @@ namespace Ixvevio.GevServer
                 throw new InvalidOperationException ("SendImage can only be called when the remote endpoint started the acquisition");
 
             // The image is converted through OBJ to reach its native handle.
-            int hr = _GSSendImage (this.Handle, (IntPtr)(OBJ)image);
+            int hr = _GSSendImage (this.Handle, image);
             if (hr < 0)
                 throw GevServerException.FromLastError (hr);
         }

@@ -125,7 +125,7 @@ namespace Ixvevio.GevServer
                 else
                 {
                     //otherwise we need a new wrapper
-                    node = (_NODE)(INode)Ixvevio.GevServer.Node.FromHandle(hFoundNode);
+                    node = (_NODE)Ixvevio.GevServer.Node.FromHandle(hFoundNode);
                     // A new wrapper without a server gets the owner's server and is recorded as
                     // owned, so Dispose(true) releases it; wrappers that already had a server are
                     // left to their owner.
