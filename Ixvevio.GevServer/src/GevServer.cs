@@ -188,8 +188,8 @@ namespace Ixvevio.GevServer
                         throw GevServerException.FromLastError (hr);
                     // The native side writes exactly six bytes, matching the SizeConst on the
                     // import.
-                    Byte[] magAddress = new Byte[6];
-                    hr = _ILMACAddress (hList, pos, magAddress);
+                    Byte[] macAddress = new Byte[6];
+                    hr = _ILMACAddress (hList, pos, macAddress);
                     if (hr < 0)
                         throw GevServerException.FromLastError (hr);
 
@@ -199,7 +199,7 @@ namespace Ixvevio.GevServer
                     // With it, -1 becomes 4294967295.
                     IPAddress addr = new IPAddress ((IPAddress.NetworkToHostOrder (ipAddress) & 0xffffffff));
                     IPAddress mask = new IPAddress ((IPAddress.NetworkToHostOrder (subnetMask) & 0xffffffff));
-                    PhysicalAddress mac = new PhysicalAddress (magAddress);
+                    PhysicalAddress mac = new PhysicalAddress (macAddress);
                     intfs[i] = new LogicalInterface (addr, mask, mac);
                 }
 
@@ -423,7 +423,7 @@ namespace Ixvevio.GevServer
                 // port.
                 if (this.LocalEndpoint != null)
                     throw new InvalidOperationException ("GEV Server must not be running to change the image object");
-                int hr = _GSSetImage (this.Handle, ((OBJ)value).ToIntPtr ());
+                int hr = _GSSetImage (this.Handle, value.ToIntPtr ());
                 if (hr < 0)
                     throw GevServerException.FromLastError (hr);
             }
@@ -630,7 +630,7 @@ namespace Ixvevio.GevServer
                 throw new InvalidOperationException ("SendImage can only be called when the remote endpoint started the acquisition");
 
             // The image is converted through OBJ to reach its native handle.
-            int hr = _GSSendImage (this.Handle, (IntPtr)(OBJ)image);
+            int hr = _GSSendImage (this.Handle, image);
             if (hr < 0)
                 throw GevServerException.FromLastError (hr);
         }
