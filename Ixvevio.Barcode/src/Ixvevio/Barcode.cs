@@ -1248,7 +1248,7 @@ namespace Ixvevio
                 // Marshal.SizeOf(info) is the marshaled byte size of Info, narrowed to Int16, and
                 // it travels with the structure. It changes whenever a field of Info or
                 // QualityInfo is added, removed or retyped.
-                short ret = BarcodeLib.DecodeBarcode((Image.OBJ)image, plane, ref rc,
+                short ret = BarcodeLib.DecodeBarcode(image, plane, ref rc,
                 (Int32) direction, config, strBuilder, maxNumCodechar,
                 ref info, (Int16)Marshal.SizeOf(info));
             // In this overload, the native return value is used directly as the character count. A
@@ -1289,7 +1289,7 @@ namespace Ixvevio
             // when maxCodeLength is smaller than required 
             // for the actual code
 
-            short ret = BarcodeLib.DecodeBarcode((Image.OBJ)image, plane, ref rect, (Int32)direction, config, strBuilder, (short)maxCodeLength,
+            short ret = BarcodeLib.DecodeBarcode(image, plane, ref rect, (Int32)direction, config, strBuilder, (short)maxCodeLength,
                 ref info, (Int16)Marshal.SizeOf(info));
 
             // A positive return is treated as the number of characters in the buffer, and only
@@ -1665,7 +1665,7 @@ namespace Ixvevio
             // maxNumCodechar is already Int16, so no narrowing happens. rc is the caller's own
             // Rect passed by ref, so any change the native call makes to it is visible to the
             // caller.
-            Int16 ret = BarcodeLib.TeachDottedDataMatrix((Image.OBJ)image, plane, ref rc, (Int32)direction, config, strBuilder, maxNumCodechar, ref info, (Int16)Marshal.SizeOf(info));
+            Int16 ret = BarcodeLib.TeachDottedDataMatrix(image, plane, ref rc, (Int32)direction, config, strBuilder, maxNumCodechar, ref info, (Int16)Marshal.SizeOf(info));
             // Unlike DecodeBarcode, the whole content of the builder is taken here, because the
             // return value is converted to an ErrorCode rather than used as a character count.
             code = strBuilder.ToString();
