@@ -2839,10 +2839,9 @@ namespace Ixvevio
         static public ErrorCode SetFourStateAustralian(CONFIG config, Boolean active, FormatControlCode fcc,
             Direction direction, Int16 threshold, Boolean inverse, Boolean mirror, Int16 quietZone)
         {
-            // This only converts direction to int ahead of the call. fcc is narrowed to UInt16,
+            // direction is sent as int, like every Direction in this file. fcc is narrowed to UInt16,
             // keeping every bit of a combined FormatControlCode.
-            int nDirection = (int)direction;
-            return ((ErrorCode)BarcodeLib.SetFourStateAustralian(config, active, (UInt16)fcc, nDirection,
+            return ((ErrorCode)BarcodeLib.SetFourStateAustralian(config, active, (UInt16)fcc, (int)direction,
                 threshold, inverse, mirror, quietZone));
         }
 
