@@ -2860,14 +2860,14 @@ namespace Ixvevio
             out Direction direction, out Int16 threshold, out Boolean inverse, out Boolean mirror, out Int16 quietZone)
         {
             UInt16 _fcc;
-            Int32 autoDirection;
+            Int32 _direction;
 
             // fcc and direction are read as raw numbers and cast afterwards. A combination of
             // format control bits therefore comes back intact, even though it has no named member.
-            BarcodeLib.GetFourStateAustralian(config, out active, out _fcc, out autoDirection, out threshold,
+            BarcodeLib.GetFourStateAustralian(config, out active, out _fcc, out _direction, out threshold,
                 out inverse, out mirror, out quietZone);
             fcc = (FormatControlCode)_fcc;
-            direction = (Direction)autoDirection;
+            direction = (Direction)_direction;
         }
         #endregion FourStateAustralian
 
