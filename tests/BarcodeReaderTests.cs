@@ -15,7 +15,7 @@ namespace Ixvevio.Tests
         [Fact]
         public void ExecuteReadsADrawnEan13AsATypedResult()
         {
-            IntPtr img = Barcode005Tests.DrawEan13("400638133393", out string digits);
+            IntPtr img = BarcodeTests.DrawEan13("400638133393", out string digits);
             using (var config = new ReaderConfig(ReaderInitialization.ReadAll))
             {
                 Assert.Equal(26, config.Count); // every symbology on, no grading
@@ -56,7 +56,7 @@ namespace Ixvevio.Tests
             Host.Release(empty);
 
             // Horizontal bars are read in every direction but not with the fence readout.
-            IntPtr turned = Barcode005Tests.DrawEan13("400638133393", out _, turned: true);
+            IntPtr turned = BarcodeTests.DrawEan13("400638133393", out _, turned: true);
             using (var config = new ReaderConfig(ReaderInitialization.ReadAll))
             {
                 Assert.Equal(digits, Reader.Execute(config, ImagePlane.FromHandle(turned, 0)).Text);
@@ -116,7 +116,7 @@ namespace Ixvevio.Tests
         [Fact]
         public void GradingResultsComeWithTheirReader()
         {
-            IntPtr ean = Barcode005Tests.DrawEan13("123456789012", out _);
+            IntPtr ean = BarcodeTests.DrawEan13("123456789012", out _);
             using (var config = new ReaderConfig(ReaderInitialization.ReadNone))
             {
                 config.Add(Symbology.Ean13);
@@ -131,7 +131,7 @@ namespace Ixvevio.Tests
             }
             Host.Release(ean);
 
-            IntPtr dm = Barcode005Tests.DrawDataMatrix(6);
+            IntPtr dm = BarcodeTests.DrawDataMatrix(6);
             using (var config = new ReaderConfig(ReaderInitialization.ReadNone))
             {
                 config.Add(Symbology.DataMatrix);
@@ -159,7 +159,7 @@ namespace Ixvevio.Tests
         [Fact]
         public void TeachDottedDataMatrixNeedsADataMatrixReader()
         {
-            IntPtr dm = Barcode005Tests.DrawDataMatrix(5);
+            IntPtr dm = BarcodeTests.DrawDataMatrix(5);
             using (var config = new ReaderConfig(ReaderInitialization.ReadNone))
             {
                 Assert.Throws<InvalidOperationException>(() => Reader.TeachDottedDataMatrix(config, ImagePlane.FromHandle(dm, 0)));

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Ixvevio.Tests
 {
-    public class Barcode005Tests
+    public class BarcodeTests
     {
         // EAN-13 digit patterns (L set; R is its complement, G the reversed R) and the L/G parity the
         // first digit selects.
@@ -163,7 +163,7 @@ namespace Ixvevio.Tests
             Assert.Equal(3, min);
 
             // Save a, load into b: b holds a's settings.
-            string file = Path.Combine(Path.GetTempPath(), "bc005_" + Guid.NewGuid().ToString("N") + ".cfg");
+            string file = Path.Combine(Path.GetTempPath(), "bc_" + Guid.NewGuid().ToString("N") + ".cfg");
             Assert.Equal(Barcode.ErrorCode.NoError, Barcode.SaveConfiguration(a, file));
             Assert.Equal(Barcode.ErrorCode.NoError, Barcode.LoadConfiguration(b, file));
             File.Delete(file);
