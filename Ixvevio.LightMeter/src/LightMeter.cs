@@ -136,11 +136,11 @@ namespace Ixvevio {
     /// 
     /// </remarks>
     public static int GetImage (LMH lmh, out IMG image) {
-       IntPtr Image;
-      int status = LightMeterLib.LMGetImage(lmh, out Image);
+       IntPtr image_;
+      int status = LightMeterLib.LMGetImage(lmh, out image_);
       // As in Create, the image handle is wrapped even when the status reports an error. The
       // status has to be checked before the image is used.
-      image = new IMG(Image);
+      image = new IMG(image_);
       return status;
     }
     
@@ -152,11 +152,11 @@ namespace Ixvevio {
     /// 
     /// </remarks>
     public static int GetImage (LMH lmh, out SharedImg image) {
-       IntPtr Image;
-      int status = LightMeterLib.LMGetImage(lmh, out Image);
+       IntPtr image_;
+      int status = LightMeterLib.LMGetImage(lmh, out image_);
       // This overload wraps the same native image handle in a SharedImg instead of an IMG. The
       // status must be checked before the wrapper is used.
-      image = new SharedImg(Image);
+      image = new SharedImg(image_);
       return status;
     }
     
