@@ -171,7 +171,7 @@ namespace Ixvevio {
       // The IMG is converted to its raw handle through the OBJ conversion. Only the handle value
       // crosses into the native library. Setting an image resets every plane's area to the full
       // input image ROI, so SetArea must be called after SetImage.
-      return LightMeterLib.LMSetImage(lmh, (IntPtr) (global::Ixvevio.Image.OBJ) Image); 
+      return LightMeterLib.LMSetImage(lmh, Image); 
     }
 
     /// <summary>
@@ -602,11 +602,10 @@ namespace Ixvevio {
     /// <param name="obj">"SharedLM" to be converted to a "LightMeter.LMH"</param>
     /// <returns>The converted "LightMeter.LMH"</returns>
      public static implicit operator LightMeter.LMH(SharedLM obj) {
-       // Both sides are cast to SharedObj so that the null test uses SharedObj's comparison rather
-       // than an implicit conversion. A null SharedLM becomes a zero handle instead of throwing.
+       // A null SharedLM becomes a zero handle instead of throwing.
        // The LMH returned shares the handle but does not own it, so it stays valid only until the
        // SharedLM is disposed.
-       return (LightMeter.LMH) ((SharedObj) obj != (SharedObj) null ? obj.Handle : IntPtr.Zero);
+       return obj != null ? obj.Handle : IntPtr.Zero;
      }
   }
 
