@@ -63,7 +63,7 @@ namespace Ixvevio
 			// cast visible at the call site. The operator only reads Handle and passes no share
 			// flag. Code that builds a new owning SharedMetaData from the result must respect the
 			// ownership rule chosen in the constructor.
-			return (METADATA)(obj != null ? obj.Handle : IntPtr.Zero);
+			return obj != null ? obj.Handle : IntPtr.Zero;
 		}
 	}
 	/// <summary>
@@ -122,7 +122,7 @@ namespace Ixvevio
 			// which is the value an empty instance holds, so null and empty cannot be told apart
 			// after conversion. The operator reads Handle without changing who owns the object.
 			// The INTERPOLATOR it returns therefore carries no ownership of its own.
-			return (INTERPOLATOR)(obj != null ? obj.Handle : IntPtr.Zero);
+			return obj != null ? obj.Handle : IntPtr.Zero;
 		}
 	}
 }
