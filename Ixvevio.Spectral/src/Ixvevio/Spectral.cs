@@ -86,8 +86,7 @@ public static int CreateMetaData(out Ixvevio.Spectral.METADATA metaData) {
 }
 
 public static int CubeSetMetaData(Ixvevio.Core.COMPOSITE imageCube, Ixvevio.Spectral.METADATA metaData) {
-  int hr = CVSpectralLib.CubeSetMetaData(imageCube, metaData);
-  return hr;
+  return CVSpectralLib.CubeSetMetaData(imageCube, metaData);
 }
 public static int CubeGetMetaData(Ixvevio.Core.COMPOSITE imageCube, out Ixvevio.Spectral.METADATA metaData) {
   metaData = null;
