@@ -136,10 +136,10 @@ public static int MetaDataIsFieldDefined(Ixvevio.Spectral.METADATA metaData, Ixv
   return CVSpectralLib.MetaDataIsFieldDefined(metaData, (int)fieldIndex, out isDefined);
 }
 public static int MetaDataGetFieldType(Ixvevio.Spectral.METADATA MetaData, Ixvevio.Spectral.Field fieldIndex, out Ixvevio.Spectral.FieldType Type) {
-  int x = 0;
-  int hr = CVSpectralLib.MetaDataGetFieldType(MetaData, (int)fieldIndex, out x);
+  int rawFieldType = 0;
+  int hr = CVSpectralLib.MetaDataGetFieldType(MetaData, (int)fieldIndex, out rawFieldType);
    // On failure Type is set to CVSFT_Invalid (-1), which no native field type uses here.
-   if (hr >= 0) Type = (Ixvevio.Spectral.FieldType)x; else Type = Ixvevio.Spectral.FieldType.CVSFT_Invalid;
+   if (hr >= 0) Type = (Ixvevio.Spectral.FieldType)rawFieldType; else Type = Ixvevio.Spectral.FieldType.CVSFT_Invalid;
    return hr;
 }
 public static int MetaDataSetAsStringW(Ixvevio.Spectral.METADATA MetaData, Ixvevio.Spectral.Field fieldIndex, [MarshalAs(UnmanagedType.LPWStr)] string Value) {
@@ -380,19 +380,19 @@ public enum CubeType {
 }
 
 public static int CubeGetType(Ixvevio.Core.COMPOSITE ImageCube, out Ixvevio.Spectral.CubeType cubeType) {
-  int x = 0;
-  int hr = CVSpectralLib.CubeGetType(ImageCube, out x);
+  int rawCubeType = 0;
+  int hr = CVSpectralLib.CubeGetType(ImageCube, out rawCubeType);
   // Cast without checking hr, and no range check is made against the enum members. Check the
   // status before trusting cubeType.
-  cubeType = (Ixvevio.Spectral.CubeType)x;
+  cubeType = (Ixvevio.Spectral.CubeType)rawCubeType;
   return hr;
 }
 
 public static int CubeGetDatatype(Ixvevio.Core.COMPOSITE ImageCube, out Int32 Datatype) {
-  int x = 0;
-  int hr = CVSpectralLib.CubeGetDatatype(ImageCube, out x);
+  int rawDataType = 0;
+  int hr = CVSpectralLib.CubeGetDatatype(ImageCube, out rawDataType);
   // Copied regardless of hr, so Datatype is only meaningful on success.
-  Datatype = x;
+  Datatype = rawDataType;
   return hr;
 }
 
@@ -643,17 +643,17 @@ public class INTERPOLATOR : Ixvevio.Image.OBJ {
   }
 }
 public static int InterpolatorGetObserver(Ixvevio.Spectral.INTERPOLATOR Interpolator, out Ixvevio.Spectral.StdObserver Observer) {
-  int x = 0;
-  int hr = CVSpectralLib.InterpolatorGetObserver(Interpolator, out x);
+  int rawObserver = 0;
+  int hr = CVSpectralLib.InterpolatorGetObserver(Interpolator, out rawObserver);
   // On failure Observer is set to CVSSO_UNDEFINED (0), so it never holds a stale value.
-  if (hr < 0) Observer = Ixvevio.Spectral.StdObserver.CVSSO_UNDEFINED; else Observer = (Ixvevio.Spectral.StdObserver)x;
+  if (hr < 0) Observer = Ixvevio.Spectral.StdObserver.CVSSO_UNDEFINED; else Observer = (Ixvevio.Spectral.StdObserver)rawObserver;
   return hr;
 }
 public static int InterpolatorGetIlluminant(Ixvevio.Spectral.INTERPOLATOR Interpolator, out Ixvevio.Spectral.StdIlluminant Illuminant) {
-  int x = 0;
-  int hr = CVSpectralLib.InterpolatorGetIlluminant(Interpolator, out x);
+  int rawIlluminant = 0;
+  int hr = CVSpectralLib.InterpolatorGetIlluminant(Interpolator, out rawIlluminant);
   // On failure Illuminant falls back to CVSSI_UNDEFINED (0).
-  if (hr < 0) Illuminant = Ixvevio.Spectral.StdIlluminant.CVSSI_UNDEFINED; else Illuminant = (Ixvevio.Spectral.StdIlluminant)x;
+  if (hr < 0) Illuminant = Ixvevio.Spectral.StdIlluminant.CVSSI_UNDEFINED; else Illuminant = (Ixvevio.Spectral.StdIlluminant)rawIlluminant;
   return hr;
 }
 
