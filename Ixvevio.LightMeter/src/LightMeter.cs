@@ -136,11 +136,11 @@ namespace Ixvevio {
     /// 
     /// </remarks>
     public static int GetImage (LMH lmh, out IMG image) {
-       IntPtr Image;
-      int status = LightMeterLib.LMGetImage(lmh, out Image);
+       IntPtr image_;
+      int status = LightMeterLib.LMGetImage(lmh, out image_);
       // As in Create, the image handle is wrapped even when the status reports an error. The
       // status has to be checked before the image is used.
-      image = new IMG(Image);
+      image = new IMG(image_);
       return status;
     }
     
@@ -152,11 +152,11 @@ namespace Ixvevio {
     /// 
     /// </remarks>
     public static int GetImage (LMH lmh, out SharedImg image) {
-       IntPtr Image;
-      int status = LightMeterLib.LMGetImage(lmh, out Image);
+       IntPtr image_;
+      int status = LightMeterLib.LMGetImage(lmh, out image_);
       // This overload wraps the same native image handle in a SharedImg instead of an IMG. The
       // status must be checked before the wrapper is used.
-      image = new SharedImg(Image);
+      image = new SharedImg(image_);
       return status;
     }
     
@@ -171,7 +171,7 @@ namespace Ixvevio {
       // The IMG is converted to its raw handle through the OBJ conversion. Only the handle value
       // crosses into the native library. Setting an image resets every plane's area to the full
       // input image ROI, so SetArea must be called after SetImage.
-      return LightMeterLib.LMSetImage(lmh, (IntPtr) (global::Ixvevio.Image.OBJ) Image); 
+      return LightMeterLib.LMSetImage(lmh, Image); 
     }
 
     /// <summary>
@@ -602,11 +602,10 @@ namespace Ixvevio {
     /// <param name="obj">"SharedLM" to be converted to a "LightMeter.LMH"</param>
     /// <returns>The converted "LightMeter.LMH"</returns>
      public static implicit operator LightMeter.LMH(SharedLM obj) {
-       // Both sides are cast to SharedObj so that the null test uses SharedObj's comparison rather
-       // than an implicit conversion. A null SharedLM becomes a zero handle instead of throwing.
+       // A null SharedLM becomes a zero handle instead of throwing.
        // The LMH returned shares the handle but does not own it, so it stays valid only until the
        // SharedLM is disposed.
-       return (LightMeter.LMH) ((SharedObj) obj != (SharedObj) null ? obj.Handle : IntPtr.Zero);
+       return obj != null ? obj.Handle : IntPtr.Zero;
      }
   }
 
