@@ -33,7 +33,7 @@ namespace Evtetix.Ixvevio.Barcode
                 // example, a ByteCount of 12 gives 12 bytes.
                 byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
                 BarcodeLib.GetContentBuffer(_nativeResult, data);
-                _decodedString = CommonReadResult12.FromAsciiBytes(data);
+                _decodedString = NativeText.FromAsciiBytes(data);
             }
             // The symbol count is the character count of the decoded string, whichever path
             // produced it.

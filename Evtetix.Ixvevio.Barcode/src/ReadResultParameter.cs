@@ -84,7 +84,7 @@ namespace Evtetix.Ixvevio.Barcode
                 // intValue characters are converted afterwards.
                 var buffer = new System.Text.StringBuilder(intValue + 1);
                 BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int o, out var charValue, buffer.Capacity, buffer);
-                return CommonReadResult12.FromAsciiBytes(buffer, intValue);
+                return NativeText.FromAsciiBytes(buffer, intValue);
             }
         }
 

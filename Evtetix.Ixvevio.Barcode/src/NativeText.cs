@@ -5,7 +5,7 @@ namespace Evtetix.Ixvevio.Barcode
     /// <summary>
     /// Turns the text the engine hands back as ASCII into strings.
     /// </summary>
-    internal static class CommonReadResult12
+    internal static class NativeText
     {
         public static string FromAsciiBytes(byte[] data)
         {
