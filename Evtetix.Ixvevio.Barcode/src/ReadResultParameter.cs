@@ -69,22 +69,22 @@ namespace Evtetix.Ixvevio.Barcode
             {
                 // The first call only asks for the length of the name. A zero return with a zero
                 // length is treated as an invalid result handle.
-                var barcodeType = BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int intValue, out _, 0, "");
-                if ((0 == barcodeType) && (0L == intValue))
+                var result = BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int length, out _, 0, "");
+                if ((0 == result) && (0 == length))
                 {
                     return "INVALID_BARCODE_HANDLE";
                 }
 
                 // Any non-zero return code gives the literal text "ERROR" instead of throwing.
-                if (0 != barcodeType)
+                if (0 != result)
                 {
                     return "ERROR";
                 }
                 // One extra character of capacity is allowed beyond the reported length. Only
-                // intValue characters are converted afterwards.
-                var buffer = new System.Text.StringBuilder(intValue + 1);
-                BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out int o, out var charValue, buffer.Capacity, buffer);
-                return NativeText.FromAsciiBytes(buffer, intValue);
+                // length characters are converted afterwards.
+                var buffer = new System.Text.StringBuilder(length + 1);
+                BarcodeLib.GetDecodeInfoFromResultEx(_nativeResult, 106, out _, out _, buffer.Capacity, buffer);
+                return NativeText.FromAsciiBytes(buffer, length);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Evtetix.Ixvevio.Barcode
             // The buffer capacity and the length passed to the native call are both
             // MaxNumCodeChar. Change them together so the native side never writes past the
             // builder.
-            StringBuilder decoder = new StringBuilder(MaxNumCodeChar);
+            StringBuilder codeString = new StringBuilder(MaxNumCodeChar);
             // The Rect is copied field by field into the RectAoi layout that the native call takes
             // by reference.
             RectAoi rectAoi = new RectAoi() { Left = aoi.Left, Top = aoi.Top, Right = aoi.Right, Bottom = aoi.Bottom };
@@ -56,7 +56,7 @@ namespace Evtetix.Ixvevio.Barcode
                 ref rectAoi,
                 (int)config.ReadoutMode,
                 config.Handle,
-                decoder,
+                codeString,
                 MaxNumCodeChar,
                 ref info,
                 (short)Marshal.SizeOf(info));
@@ -70,7 +70,7 @@ namespace Evtetix.Ixvevio.Barcode
 
             // Unlike Execute, there is no check for Symbology.None here; the result is always
             // wrapped as a DataMatrix result.
-            return new ReadResultDataMatrix(info, decoder.ToString());
+            return new ReadResultDataMatrix(info, codeString.ToString());
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Evtetix.Ixvevio.Barcode
         public static ReadResult Execute( ReaderConfig config, ImagePlane plane, Rect aoi )
         {
             Info info = default( Info );
-            StringBuilder decoder = new StringBuilder( MaxNumCodeChar );
+            StringBuilder codeString = new StringBuilder( MaxNumCodeChar );
             RectAoi rectAoi = new RectAoi() { Left = aoi.Left, Top = aoi.Top, Right = aoi.Right, Bottom = aoi.Bottom };
 
             // Grading prerequisites are checked before any native work, so an invalid set fails
@@ -146,7 +146,7 @@ namespace Evtetix.Ixvevio.Barcode
                 ref rectAoi,
                 (int)config.ReadoutMode,
                 config.Handle,
-                decoder,
+                codeString,
                 MaxNumCodeChar,
                 ref info,
                 (short)Marshal.SizeOf( info ) );
@@ -167,7 +167,7 @@ namespace Evtetix.Ixvevio.Barcode
                 // its non-public (Info, string) constructor. A symbology missing from that map, or
                 // a type without that constructor, fails here and surfaces as
                 // NotSupportedException below.
-                ReadResult result = (ReadResult)ReadResult.ConfigurationMapping[(Symbology)info.Type].GetConstructor( BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof( Info ), typeof( string ) }, null ).Invoke( new object[] { info, decoder.ToString() } );
+                ReadResult result = (ReadResult)ReadResult.ConfigurationMapping[(Symbology)info.Type].GetConstructor( BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof( Info ), typeof( string ) }, null ).Invoke( new object[] { info, codeString.ToString() } );
 
                 // before returning result for DataMatrix or QR, check for grading result
                 if ( result.Type == Symbology.DataMatrix && config.Keys.Contains( Symbology.DataMatrixGrading ) )

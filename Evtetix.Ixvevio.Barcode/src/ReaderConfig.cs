@@ -761,17 +761,17 @@ namespace Evtetix.Ixvevio.Barcode
 
         private void AllocateConfig( ReaderInitialization initMode )
         {
-            IntPtr _config = Ixvevio.Barcode.BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
+            IntPtr config = Ixvevio.Barcode.BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
             // Marshal.SizeOf of an IntPtr is the pointer size, 8 or 4 bytes. The handle is read as
             // a signed value of that width, and zero or negative is taken as an allocation
             // failure.
-            if ( Marshal.SizeOf( _config ) == 8 && _config.ToInt64() <= 0L )
+            if ( Marshal.SizeOf( config ) == 8 && config.ToInt64() <= 0L )
                 throw new OutOfMemoryException();
-            else if ( Marshal.SizeOf( _config ) == 4 && _config.ToInt32() <= 0 )
+            else if ( Marshal.SizeOf( config ) == 4 && config.ToInt32() <= 0 )
                 throw new OutOfMemoryException();
 
             // Wrapped only after the check, so _handle never holds a failed allocation.
-            _handle = new Evtetix.Ixvevio.Runtime.InteropServices.SafeBarcodeReaderConfigHandle( _config );
+            _handle = new Evtetix.Ixvevio.Runtime.InteropServices.SafeBarcodeReaderConfigHandle( config );
         }
     }
 }
