@@ -141,7 +141,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetCodeGrading1DEx
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out var reflectanceMin,
                 out var reflectanceMax,
                 out _decodes,
@@ -155,8 +155,8 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             // The native bounds are narrowed to byte, so any value above 255 would wrap. For
             // example, 300 becomes 44.
             ReflectanceReference = new ValueRange<byte>((byte)reflectanceMin, (byte)reflectanceMax);
-            // The native success flag is returned rather than the call's return code.
-            return ok;
+            // The native active flag is returned rather than the call's return code.
+            return active;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetCodabar
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out _minDigits,
                 out _maxDigits,
                 out _checkQuietzone,
@@ -39,7 +39,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
                 out _transmitStartStop,
                 out _inverse
             );
-            return ok;
+            return active;
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetCode11
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out _minDigits,
                 out _maxDigits,
                 out _checkQuietzone,
@@ -64,7 +64,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
                 out _transmitCheckDigit,
                 out _inverse
             );
-            return ok;
+            return active;
         }
 
         /// <summary>

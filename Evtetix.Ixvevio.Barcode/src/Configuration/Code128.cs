@@ -20,7 +20,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         }
 
         /// <summary>
-        /// The out argument order must match the native signature. The native success flag is
+        /// The out argument order must match the native signature. The native active flag is
         /// returned.
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
@@ -29,7 +29,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetCode128
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out _minDigits,
                 out _maxDigits,
                 out _checkQuietzone,
@@ -37,7 +37,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
                 out _transmitCheckDigit,
                 out _inverse
             );
-            return ok;
+            return active;
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         }
 
         /// <summary>
-        /// The native success flag is returned, and the out argument order must match the native
+        /// The native active flag is returned, and the out argument order must match the native
         /// getter.
         /// </summary>
         internal override bool OnReadFromNativeConfig(SafeBarcodeReaderConfigHandle handle)
@@ -28,13 +28,13 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetEAN8
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out _checkQuietzone,
                 out _appendix2,
                 out _appendix5,
                 out _inverse
             );
-            return ok;
+            return active;
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             BarcodeLib.GetMSIPlessey
             (
                 handle.NativeHandle,
-                out var ok,
+                out var active,
                 out _minDigits,
                 out _maxDigits,
                 out _checkQuietzone,
@@ -66,7 +66,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
                 out _transmitCheckDigit,
                 out _inverse
             );
-            return ok;
+            return active;
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
         {
             BarcodeLib.GetQRCodeGradingEx
             (handle.NativeHandle,
-             out var ok,
+             out var active,
              out _symbolContrast,
              out _axialNonUniformity,
              out _gridNonUniformity,
@@ -113,7 +113,7 @@ namespace Evtetix.Ixvevio.Barcode.Configuration
             );
             // The native bounds are narrowed to byte, so a value above 255 would wrap.
             ReflectanceReference = new ValueRange<byte>((byte)reflectanceMin, (byte)reflectanceMax);
-            return ok;
+            return active;
         }
 
         internal override bool OnWriteToNativeConfig(SafeBarcodeReaderConfigHandle handle, bool active)
