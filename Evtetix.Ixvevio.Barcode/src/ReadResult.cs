@@ -541,7 +541,7 @@ namespace Evtetix.Ixvevio.Barcode
                     return double.NaN;
 
                 // Fnc1 holds the radius in tenths, so 125 becomes 12.5.
-                return (double)_nativeResult.Fnc1 / 10.0;
+                return _nativeResult.Fnc1 / 10.0;
             }
         }
 

@@ -1,5 +1,3 @@
-using Code128SubType = Evtetix.Ixvevio.Barcode.Code128SubType;
-
 namespace Evtetix.Ixvevio.Barcode
 {
     /// <summary>

@@ -50,7 +50,7 @@ namespace Evtetix.Ixvevio.Barcode
             config.ApplyActiveConfigs();
             // The size of Info is passed so the native side knows how much of the structure it may
             // fill.
-            short res = Ixvevio.Barcode.BarcodeLib.TeachDottedDataMatrix(
+            short res = BarcodeLib.TeachDottedDataMatrix(
                 plane.Parent.Handle,
                 plane.Plane,
                 ref rectAoi,
@@ -140,7 +140,7 @@ namespace Evtetix.Ixvevio.Barcode
             // Runs only after validation, so a rejected set never reaches the native handle.
             config.ApplyActiveConfigs();
 
-            short res = Ixvevio.Barcode.BarcodeLib.DecodeBarcode(
+            short res = BarcodeLib.DecodeBarcode(
                 plane.Parent.Handle,
                 plane.Plane,
                 ref rectAoi,

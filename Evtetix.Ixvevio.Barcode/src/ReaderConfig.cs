@@ -211,7 +211,7 @@ namespace Evtetix.Ixvevio.Barcode
                 if ( false == File.Exists( fileName ) )
                     throw new FileNotFoundException( string.Format( Properties.Messages.FileNotFound, "Barcode Reader", fileName ), fileName );
 
-                short result = Ixvevio.Barcode.BarcodeLib.LoadConfiguration( ((INativeHandle)this).Handle, fileName );
+                short result = BarcodeLib.LoadConfiguration( Handle, fileName );
                 if ( result < 0 )
                     throw ErrorHandling.ExceptionFromBarcodeError( (ErrorHandling.NativeError)result );
                 // _fileName is set only after a successful load.
@@ -469,7 +469,7 @@ namespace Evtetix.Ixvevio.Barcode
                 throw new ArgumentNullException( "fileName" );
 
             // On native failure, _fileName keeps its previous value.
-            if ( Ixvevio.Barcode.BarcodeLib.SaveConfiguration( Handle, fileName ) < 0 )
+            if ( BarcodeLib.SaveConfiguration( Handle, fileName ) < 0 )
             {
                 // remove a partially written file before reporting the failure.
                 if ( File.Exists( fileName ) )
@@ -761,7 +761,7 @@ namespace Evtetix.Ixvevio.Barcode
 
         private void AllocateConfig( ReaderInitialization initMode )
         {
-            IntPtr config = Ixvevio.Barcode.BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
+            IntPtr config = BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
             // Marshal.SizeOf of an IntPtr is the pointer size, 8 or 4 bytes. The handle is read as
             // a signed value of that width, and zero or negative is taken as an allocation
             // failure.
