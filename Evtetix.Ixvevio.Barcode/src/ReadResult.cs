@@ -29,9 +29,8 @@ namespace Evtetix.Ixvevio.Barcode
             }
             else
             {
-                // The buffer holds exactly ByteCount bytes, since the -1 and +1 cancel out. For
-                // example, a ByteCount of 12 gives 12 bytes.
-                byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
+                // The buffer holds exactly ByteCount bytes.
+                byte[] data = new byte[_nativeResult.ByteCount];
                 BarcodeLib.GetContentBuffer(_nativeResult, data);
                 _decodedString = NativeText.FromAsciiBytes(data);
             }
