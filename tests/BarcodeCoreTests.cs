@@ -8,7 +8,7 @@ using Xunit;
 namespace Ixvevio.Tests
 {
     /// <summary>
-    /// The parts of 002 and its 003 core that run without the barcode stand-in.
+    /// The parts of Evtetix.Ixvevio.Barcode and its Evtetix.Ixvevio core that run without the barcode stand-in.
     /// </summary>
     public class BarcodeCoreTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Ixvevio.Tests
 {
     /// <summary>
-    /// Folder 002: the reader configuration, Reader.Execute and teaching on drawn codes.
+    /// Evtetix.Ixvevio.Barcode: the reader configuration, Reader.Execute and teaching on drawn codes.
     /// </summary>
     public class BarcodeReaderTests
     {
