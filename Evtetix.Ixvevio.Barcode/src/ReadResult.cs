@@ -180,8 +180,8 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         /// The (Info, string) signature is required by the reflection in Reader.Execute.
         /// </summary>
-        internal ReadResult1D( Info nativeResult, string result )
-            : base( nativeResult, result )
+        internal ReadResult1D( Info nativeResult, string text )
+            : base( nativeResult, text )
         {
         }
 

@@ -654,18 +654,18 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         /// Looks up the <see cref="Symbology"/> associated with a concrete instance of an <see cref="Configuration"/> type.
         /// </summary>
-        /// <param name="config">An instance of a symbology belonging to a certain <see cref="Configuration"/> type.</param>
+        /// <param name="configType">An instance of a symbology belonging to a certain <see cref="Configuration"/> type.</param>
         /// <returns>A valid <see cref="Symbology"/> or <see cref="Symbology.None"/>.</returns>
-        private static Symbology ReverseLookup( Type config )
+        private static Symbology ReverseLookup( Type configType )
         {
-            if ( config == null )
+            if ( configType == null )
                 return Symbology.None;
 
             // Linear scan. Each configuration type appears once in the mapping, so the first match
             // is the only one.
             foreach ( var item in ConfigurationMapping )
             {
-                if ( item.Value == config )
+                if ( item.Value == configType )
                     return item.Key;
             }
             return Symbology.None;
