@@ -29,11 +29,10 @@ namespace Evtetix.Ixvevio.Barcode
             }
             else
             {
-                // The buffer holds exactly ByteCount bytes, since the -1 and +1 cancel out. For
-                // example, a ByteCount of 12 gives 12 bytes.
-                byte[] data = new byte[_nativeResult.ByteCount - 1 + 1];
+                // The buffer holds exactly ByteCount bytes.
+                byte[] data = new byte[_nativeResult.ByteCount];
                 BarcodeLib.GetContentBuffer(_nativeResult, data);
-                _decodedString = CommonReadResult12.FromAsciiBytes(data);
+                _decodedString = NativeText.FromAsciiBytes(data);
             }
             // The symbol count is the character count of the decoded string, whichever path
             // produced it.
@@ -181,8 +180,8 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         /// The (Info, string) signature is required by the reflection in Reader.Execute.
         /// </summary>
-        internal ReadResult1D( Info nativeResult, string result )
-            : base( nativeResult, result )
+        internal ReadResult1D( Info nativeResult, string text )
+            : base( nativeResult, text )
         {
         }
 
@@ -541,7 +540,7 @@ namespace Evtetix.Ixvevio.Barcode
                     return double.NaN;
 
                 // Fnc1 holds the radius in tenths, so 125 becomes 12.5.
-                return (double)_nativeResult.Fnc1 / 10.0;
+                return _nativeResult.Fnc1 / 10.0;
             }
         }
 

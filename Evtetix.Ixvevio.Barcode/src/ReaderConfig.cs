@@ -211,7 +211,7 @@ namespace Evtetix.Ixvevio.Barcode
                 if ( false == File.Exists( fileName ) )
                     throw new FileNotFoundException( string.Format( Properties.Messages.FileNotFound, "Barcode Reader", fileName ), fileName );
 
-                short result = Ixvevio.Barcode.BarcodeLib.LoadConfiguration( ((INativeHandle)this).Handle, fileName );
+                short result = BarcodeLib.LoadConfiguration( Handle, fileName );
                 if ( result < 0 )
                     throw ErrorHandling.ExceptionFromBarcodeError( (ErrorHandling.NativeError)result );
                 // _fileName is set only after a successful load.
@@ -469,7 +469,7 @@ namespace Evtetix.Ixvevio.Barcode
                 throw new ArgumentNullException( "fileName" );
 
             // On native failure, _fileName keeps its previous value.
-            if ( Ixvevio.Barcode.BarcodeLib.SaveConfiguration( Handle, fileName ) < 0 )
+            if ( BarcodeLib.SaveConfiguration( Handle, fileName ) < 0 )
             {
                 // remove a partially written file before reporting the failure.
                 if ( File.Exists( fileName ) )
@@ -654,18 +654,18 @@ namespace Evtetix.Ixvevio.Barcode
         /// <summary>
         /// Looks up the <see cref="Symbology"/> associated with a concrete instance of an <see cref="Configuration"/> type.
         /// </summary>
-        /// <param name="config">An instance of a symbology belonging to a certain <see cref="Configuration"/> type.</param>
+        /// <param name="configType">An instance of a symbology belonging to a certain <see cref="Configuration"/> type.</param>
         /// <returns>A valid <see cref="Symbology"/> or <see cref="Symbology.None"/>.</returns>
-        private static Symbology ReverseLookup( Type config )
+        private static Symbology ReverseLookup( Type configType )
         {
-            if ( config == null )
+            if ( configType == null )
                 return Symbology.None;
 
             // Linear scan. Each configuration type appears once in the mapping, so the first match
             // is the only one.
             foreach ( var item in ConfigurationMapping )
             {
-                if ( item.Value == config )
+                if ( item.Value == configType )
                     return item.Key;
             }
             return Symbology.None;
@@ -761,17 +761,17 @@ namespace Evtetix.Ixvevio.Barcode
 
         private void AllocateConfig( ReaderInitialization initMode )
         {
-            IntPtr _config = Ixvevio.Barcode.BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
+            IntPtr config = BarcodeLib.CreateConfiguration( initMode == ReaderInitialization.ReadAll );
             // Marshal.SizeOf of an IntPtr is the pointer size, 8 or 4 bytes. The handle is read as
             // a signed value of that width, and zero or negative is taken as an allocation
             // failure.
-            if ( Marshal.SizeOf( _config ) == 8 && _config.ToInt64() <= 0L )
+            if ( Marshal.SizeOf( config ) == 8 && config.ToInt64() <= 0L )
                 throw new OutOfMemoryException();
-            else if ( Marshal.SizeOf( _config ) == 4 && _config.ToInt32() <= 0 )
+            else if ( Marshal.SizeOf( config ) == 4 && config.ToInt32() <= 0 )
                 throw new OutOfMemoryException();
 
             // Wrapped only after the check, so _handle never holds a failed allocation.
-            _handle = new Evtetix.Ixvevio.Runtime.InteropServices.SafeBarcodeReaderConfigHandle( _config );
+            _handle = new Evtetix.Ixvevio.Runtime.InteropServices.SafeBarcodeReaderConfigHandle( config );
         }
     }
 }
