@@ -69,7 +69,7 @@ namespace Ixvevio.Tests
         [Fact]
         public void SettingsWrittenThroughConfigurationObjectsComeBackFromTheRuntime()
         {
-            string file = Path.Combine(Path.GetTempPath(), "bc002_" + Guid.NewGuid().ToString("N") + ".cfg");
+            string file = Path.Combine(Path.GetTempPath(), "bcreader_" + Guid.NewGuid().ToString("N") + ".cfg");
             Pdf417Levels levels;
             using (var config = new ReaderConfig(ReaderInitialization.ReadNone))
             {
